@@ -10,8 +10,6 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using VideoScaler.Interfaces;
-using VideoScaler.Models;
 
 namespace VideoScaler
 {

@@ -3,6 +3,7 @@ using System.Diagnostics; // PerformanceCounter
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Reflection;
+using Timer = System.Windows.Forms.Timer;
 // ReSharper disable ExpressionIsAlwaysNull
 
 namespace VideoScaler

@@ -1,0 +1,28 @@
+#!/usr/bin/env bash
+# Starts VideoScaler as its users run it, with the stand-ins of stubs/ (see README).
+set -euo pipefail
+here="$(cd "$(dirname "$0")" && pwd)"
+
+dotnet build "$here/src/VideoScaler.csproj" -nologo -v q
+
+# MovieRenamer, the sister program, is looked for in LocalApplicationData\MovieRenamer.
+data="${XDG_DATA_HOME:-$HOME/.local/share}"
+mkdir -p "$data/MovieRenamer"
+ln -sfn "$here/stubs/MovieRenamer.exe" "$data/MovieRenamer/MovieRenamer.exe"
+
+# The program's web API and mail server, on the loopback ports of src/App.config.
+python3 "$here/stubs/api_server.py" 5080 & api=$!
+python3 "$here/stubs/smtp_server.py" 2525 "$here/mail-out" & smtp=$!
+trap 'kill $api $smtp 2>/dev/null' EXIT
+
+# Backslash paths, ffprobe.exe and the URL opener on the PATH, Explorer under %WINDIR%.
+export MONO_IOMAP=all
+export PATH="$here/stubs/urls:$here/stubs/bin:$PATH"
+export WINDIR="$here/stubs/windir"
+
+cd "$here/src/bin/Debug/net48"
+if [ -n "${DISPLAY:-}" ]; then
+    mono VideoScaler.exe
+else
+    xvfb-run -a -s "-screen 0 1600x1000x24" mono VideoScaler.exe
+fi
