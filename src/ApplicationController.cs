@@ -33,6 +33,7 @@ namespace VideoScaler
 
             var splash = new SplashScreen();
             splash.Show();
+            splash.Refresh();
             MainForm.Shown += (s, e) => splash.Close();
 
             Application.Run(this);
