@@ -114,14 +114,15 @@ public static class TestEnvironment
 public static class Ui
 {
     /// <summary>
-    /// Runs the script on a new UI thread inside a message loop. With runLoop, that loop is the
-    /// program's own (e.g. Program.Main) and the thread ends when the program ends; without it, the
+    /// Runs the script on the UI thread inside a message loop. With runLoop, that loop is the
+    /// program's own (e.g. Program.Main) and the run ends when the program ends; without it, the
     /// loop ends with the script.
     /// </summary>
     public static void Run(Func<Task> script, Action? runLoop = null, int timeoutSeconds = 120)
     {
         Exception? failure = null;
-        var thread = new Thread(() =>
+        var finished = new ManualResetEventSlim();
+        UiThread.Post(() =>
         {
             var context = new ApplicationContext();
             var start = new System.Windows.Forms.Timer { Interval = 10 };
@@ -139,10 +140,9 @@ public static class Ui
                 else Application.Run(context);
             }
             catch (Exception ex) { failure ??= ex; }
+            finished.Set();
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        if (!thread.Join(TimeSpan.FromSeconds(timeoutSeconds)))
+        if (!finished.Wait(TimeSpan.FromSeconds(timeoutSeconds)))
             throw new TimeoutException($"The UI did not finish within {timeoutSeconds} s.");
         if (failure != null)
             ExceptionDispatchInfo.Capture(failure).Throw();
@@ -205,4 +205,24 @@ public sealed class StandIn : IDisposable
         _process.WaitForExit();
         _process.Dispose();
     }
+}
+
+/// <summary>
+/// The one UI thread of the test run, as a program has one. Mono's Windows Forms keeps some state
+/// for the first thread that used it: the control that its synchronization context posts await
+/// continuations and BackgroundWorker completions to, and the hidden window that gets the quit
+/// message of a loop without a main form. A later UI thread would wait for them for ever.
+/// </summary>
+public static class UiThread
+{
+    private static readonly System.Collections.Concurrent.BlockingCollection<Action> Runs = new();
+
+    static UiThread()
+    {
+        var thread = new Thread(() => { foreach (Action run in Runs.GetConsumingEnumerable()) run(); }) { IsBackground = true };
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+    }
+
+    public static void Post(Action run) => Runs.Add(run);
 }
