@@ -14,22 +14,18 @@ namespace Microsoft.Web.WebView2.Core
 
     public class CoreWebView2EnvironmentOptions
     {
+        // There is no browser process here to take the arguments.
         public CoreWebView2EnvironmentOptions(string additionalBrowserArguments = null, string language = null,
             string targetCompatibleBrowserVersion = null, bool allowSingleSignOnUsingOSPrimaryAccount = false)
         {
-            AdditionalBrowserArguments = additionalBrowserArguments;
         }
-
-        public string AdditionalBrowserArguments { get; }
     }
 
     public class CoreWebView2Environment
     {
-        public string UserDataFolder { get; private set; }
-
         public static Task<CoreWebView2Environment> CreateAsync(string browserExecutableFolder = null,
             string userDataFolder = null, CoreWebView2EnvironmentOptions options = null) =>
-            Task.FromResult(new CoreWebView2Environment { UserDataFolder = userDataFolder });
+            Task.FromResult(new CoreWebView2Environment());
     }
 
     public class CoreWebView2PermissionRequestedEventArgs : EventArgs
@@ -78,9 +74,6 @@ namespace Microsoft.Web.WebView2.WinForms
         public CoreWebView2CreationProperties CreationProperties { get; set; }
         public Color DefaultBackgroundColor { get; set; }
         public double ZoomFactor { get; set; }
-
-        /// <summary>The page's text, as the control shows it.</summary>
-        public string PageText => _page.Text;
 
         public Uri Source
         {

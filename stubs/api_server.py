@@ -7,7 +7,8 @@ billing:        GET  /api/health                     status "ok", Stripe configu
                 GET  /checkout/<id>                  the checkout page: redirects to videoscaler://payment-success
                 GET  /api/verify/<id>                the order; status "unpaid" until a test marks it paid
                 POST /api/order/<id>/serial-number   stores the serial the program sends back
-tests only:     POST /test/orders/<id>/paid          {"name", "email"}: marks the order paid ("success")
+tests only:     POST /test/orders/<id>/paid          {"name", "email"[, "licenseType"]}: marks the order paid
+                                                     ("success"), for the licence type given, else the one ordered
                 GET  /test/orders/<id>               the whole order, serial included
 Every /api request must carry the x-api-key header of App.config. Unknown orders get 404.
 Usage: api_server.py [port] (default 5080)
@@ -69,7 +70,8 @@ class Handler(BaseHTTPRequestHandler):
             return self._send(200, {"updated": True})
         if method == "POST" and parts[:2] == ["test", "orders"] and parts[3:] == ["paid"] and order:
             request = self._json()
-            order.update(status="success", name=request.get("name", ""), email=request.get("email", ""))
+            order.update(status="success", name=request.get("name", ""), email=request.get("email", ""),
+                         licenseType=request.get("licenseType", order["licenseType"]))
             return self._send(200, order)
         if method == "GET" and parts[:2] == ["test", "orders"] and len(parts) == 3 and order:
             return self._send(200, order)
