@@ -46,6 +46,8 @@ public static class Checkout
         return web.DownloadString(Server + path);
     }
 
+    public const string Licensed = "Your license is active. You can close this window.";
+
     public static string Status(this RegisterForm form) => form.Field<ToolStripStatusLabel>("lblStatus").Text;
 
     /// <summary>Clicks Start and waits for the checkout's outcome in the status line.</summary>
@@ -62,15 +64,13 @@ public static class Checkout
             using var form = new RegisterForm(25.00m, licenseType);
             PayThere(form);
             form.Show();
-            await Start(form, "Your license is active. You can close this window.");
+            await Start(form, Licensed);
             form.Close();
         });
 }
 
 public class LicensingTests
 {
-    private const string Active = "Your license is active. You can close this window.";
-
     /// <summary>Runs the program; a failing script ends it, scaling or not.</summary>
     private static void RunProgram(Func<Task> script) =>
         Ui.Run(async () =>
@@ -104,7 +104,7 @@ public class LicensingTests
             gst = register.Field<Label>("lblGST").Text;
             total = register.Field<Label>("lblTotal").Text;
             Checkout.OnCheckoutPage(register, (id, e) => Checkout.MarkPaid(order = id));
-            await Checkout.Start(register, Active);
+            await Checkout.Start(register, Checkout.Licensed);
             register.Close();
 
             ResizerForm main = Application.OpenForms.OfType<ResizerForm>().Single();
@@ -393,7 +393,7 @@ public class LicensingTests
 
             scale.PerformClick();
             refused = main.Field<ToolStripStatusLabel>("lblStatus").Text;
-            scaledAny = Utilities.bgws.Count > 0 || File.Exists(Path.Combine(source, "a.mp4"));
+            scaledAny = Utilities.bgws.Count > 0 || Utilities.VideoFiles.Any(v => v.Status != "");
 
             Utilities.VideoFiles[0].Checked = false;
             scale.PerformClick();
