@@ -123,14 +123,20 @@ public static class Ui
         Exception? failure = null;
         var thread = new Thread(() =>
         {
-            var context = new ApplicationContext();
+            // Under Mono a second UI thread needs its own context and a main form (UiThreadContext).
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            var ui = new UiThreadContext();
+            SynchronizationContext.SetSynchronizationContext(ui);
+            var host = new Form { ShowInTaskbar = false, FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Location = new Point(-100, -100), Size = new Size(1, 1) };
+            var context = new ApplicationContext(host);
             var start = new System.Windows.Forms.Timer { Interval = 10 };
             start.Tick += async (s, e) =>
             {
                 start.Dispose();
+                SynchronizationContext.SetSynchronizationContext(ui);
                 try { await script(); }
                 catch (Exception ex) { failure = ex; }
-                finally { if (runLoop == null) context.ExitThread(); }
+                finally { if (runLoop == null) host.Close(); }
             };
             start.Start();
             try
@@ -205,4 +211,23 @@ public sealed class StandIn : IDisposable
         _process.WaitForExit();
         _process.Dispose();
     }
+}
+
+/// <summary>
+/// The UI thread's SynchronizationContext for Ui.Run. Mono's WindowsFormsSynchronizationContext
+/// posts through one static control made on the first UI thread of the process, so after the first
+/// test an await (and a BackgroundWorker's completion) never comes back; and Mono ends a later
+/// thread's message loop only when its main form closes (ExitThread posts the quit to the first
+/// thread). This context posts to a control of its own thread and stays installed there.
+/// </summary>
+public sealed class UiThreadContext : SynchronizationContext
+{
+    private readonly Control _control = new Control();
+
+    public UiThreadContext() => _control.CreateControl();
+
+    public override void Post(SendOrPostCallback d, object? state) =>
+        _control.BeginInvoke(new Action(() => { SetSynchronizationContext(this); d(state); }));
+
+    public override SynchronizationContext CreateCopy() => this;
 }
