@@ -940,11 +940,11 @@ namespace VideoScaler
                     else
                     {
 
-                        if (File.Exists(originalPath))
-                            File.Delete(originalPath);
-
                         if (File.Exists(convertedPath))
-                            File.Move(convertedPath, originalPath);
+                            File.Delete(convertedPath);
+
+                        if (File.Exists(originalPath))
+                            File.Move(originalPath, video.FullPath);
                     }
                     video.Status = "File is ready to be scaled.";
                 }
