@@ -1,0 +1,276 @@
+using VideoScaler;
+
+namespace VideoScaler.Tests;
+
+/// <summary>
+/// The three-step wizard (jobs 6 to 10 and 25): Find, Copy/Move, Scale with HandBrakeCLI, Replace,
+/// the MovieRenamer hand-over and closing, clicked through the real main window on small videos
+/// made with ffmpeg.
+/// </summary>
+public class WizardTests
+{
+    /// <summary>
+    /// Runs the script on the main window as Form1_Load leaves it once the licence check has
+    /// passed: the settings read by InitializeSettings, then what InitializeUI does after
+    /// Get_LicenseStatus (the MovieRenamer button, Load_Settings with Get_Args, the exception
+    /// list). The licence check itself is not run; the test sets a bought licence's state instead.
+    /// </summary>
+    private static void RunWizard(Func<ResizerForm, Task> script) =>
+        Ui.Run(async () =>
+        {
+            Utilities.licenseStatus = "Active";
+            Utilities.licenseType = "Year 1";
+            var form = new ResizerForm();
+            try
+            {
+                form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "Form1_Load");
+                form.Show();
+                Assert.True((bool)form.Call("InitializeSettings"));
+                form.btnRenamer.Visible = File.Exists(Utilities.MovieRenamerPath);
+                form.Call("Load_Settings");
+                Utilities.Load_Exceptions();
+                await script(form);
+            }
+            finally
+            {
+                Utilities.Cleanup_Processes();
+                if (!form.IsDisposed)
+                    form.Dispose();
+            }
+        });
+
+    /// <summary>Settings for the wizard: the three folders, tiny output, quick encoding.</summary>
+    private static SettingsManager Settings(int maxFileSize, int batchSize, string extensions = "*.mkv, *.mp4") =>
+        TestEnvironment.WriteSettings(s =>
+        {
+            s.MaxFileSize = maxFileSize;
+            s.BatchSize = batchSize;
+            s.FileExtensions = extensions;
+            s.Width = 256;
+            s.Height = 144;
+            s.Quality = 30;
+            s.AudioBitrate = 64;
+            s.Threads = 1;
+        });
+
+    /// <summary>Clicks a button of the window as the user can: only when it is enabled.</summary>
+    private static void Click(Control button)
+    {
+        Assert.True(button.Enabled, button.Name + " is enabled");
+        button.PerformClick();
+    }
+
+    private static void Click(ToolStripItem button)
+    {
+        Assert.True(button.Enabled, button.Name + " is enabled");
+        button.PerformClick();
+    }
+
+    /// <summary>The wizard step whose box is active (1 to 3).</summary>
+    private static int ActiveStep(ResizerForm form) =>
+        form.tblButtons1.BorderStyle == BorderStyle.Fixed3D ? 1 :
+        form.tblButtons2.BorderStyle == BorderStyle.Fixed3D ? 2 :
+        form.tblButtons3.BorderStyle == BorderStyle.Fixed3D ? 3 : 0;
+
+    private static async Task Find(ResizerForm form)
+    {
+        Click(form.buttonFind);
+        await Ui.Until(() => !form.buttonFindCancel.Enabled, 20, "the search");
+    }
+
+    /// <summary>Clicks a button that starts workers in Utilities.bgws and waits for them all.</summary>
+    private static async Task RunWorkers(Control button, int timeoutSeconds = 60)
+    {
+        Click(button);
+        await Ui.Until(() => Utilities.bgws.Count == 0, timeoutSeconds, button.Name + "'s workers");
+    }
+
+    /// <summary>A video of a little under 3 MB: ffmpeg's test picture under noise.</summary>
+    private static string MakeLargeVideo(string path)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(path)!);
+        TestEnvironment.Run("ffmpeg", "-loglevel error -y -f lavfi -i testsrc=duration=2:size=320x180:rate=25 " +
+            $"-f lavfi -i sine=duration=2 -shortest -vf noise=alls=100:allf=t \"{path}\"");
+        return path;
+    }
+
+    private static string Probe(string path, string entries) =>
+        TestEnvironment.Run("ffprobe", $"-v error -select_streams v:0 -show_entries {entries} -of csv=p=0 \"{path}\"").Trim();
+
+    private static string Msg(ResizerForm form) => form.lblStatus.Text;
+
+    private static bool IsRed(ResizerForm form) => form.lblStatus.BackColor == Color.Red;
+
+    private static string[] Names(IEnumerable<VideoFile> rows) => rows.Select(v => v.Filename).ToArray();
+
+    [Fact]
+    public void Find_ListsTheLargeVideosOfTheSourceTree_AndSelectsTheFirstBatch()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 1, batchSize: 1);
+        string source = TestEnvironment.Folder("Source");
+        MakeLargeVideo(Path.Combine(source, "big.mkv"));
+        Directory.CreateDirectory(Path.Combine(source, "Sub"));
+        File.Copy(Path.Combine(source, "big.mkv"), Path.Combine(source, "Sub", "deep.mp4"));
+        TestEnvironment.MakeVideo(Path.Combine(source, "small.mkv"));
+        File.Copy(Path.Combine(source, "big.mkv"), Path.Combine(source, "other.avi"));
+        File.Copy(Path.Combine(source, "big.mkv"), Path.Combine(source, "kept.mkv"));
+        File.WriteAllText(Utilities.exceptionPath, Path.Combine(source, "kept.mkv") + Environment.NewLine);
+
+        RunWizard(async form =>
+        {
+            Assert.Equal(1, ActiveStep(form));
+
+            await Find(form);
+
+            Assert.Equal(new[] { "big.mkv", "deep.mp4" }, Names(Utilities.VideoFiles.OrderBy(v => v.Filename)));
+            VideoFile deep = Utilities.VideoFiles.Single(v => v.Filename == "deep.mp4");
+            Assert.Equal(Path.Combine(source, "Sub"), deep.SourceFolder);
+            Assert.Equal("2 MB", deep.OriginalSize);
+            Assert.Equal("0:00:02", deep.VideoLength);
+            Assert.Equal(1, Utilities.VideoFiles.Count(v => v.Checked));
+            Assert.True(Utilities.VideoFiles[0].Checked);
+            Assert.Equal(2, ActiveStep(form));
+            Assert.True(form.buttonCopy.Enabled && form.buttonBack.Enabled);
+            Assert.False(form.buttonFindCancel.Enabled);
+            Assert.Contains("found: 2", Msg(form));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void Find_WithEveryFileSkipsBlockedTypes_AndWithNothingLargeEnoughStaysOnStep1()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 0, batchSize: 5, extensions: "*.*");
+        string source = TestEnvironment.Folder("Source");
+        string clip = TestEnvironment.MakeVideo(Path.Combine(source, "clip.avi"));
+        File.Copy(clip, Path.Combine(source, "clip.zip"));
+        File.Copy(clip, Path.Combine(source, "setup.exe"));
+
+        RunWizard(async form =>
+        {
+            await Find(form);
+            Assert.Equal(new[] { "clip.avi" }, Names(Utilities.VideoFiles));
+
+            // Back from Step 2, a higher threshold, and Find again: nothing is large enough.
+            Click(form.buttonBack);
+            Assert.Equal(1, ActiveStep(form));
+            form.Field<SettingsManager>("_settingsManager").Settings.MaxFileSize = 1;
+            await Find(form);
+
+            Assert.Empty(Utilities.VideoFiles);
+            Assert.Equal(1, ActiveStep(form));
+            Assert.Equal("No videos larger than 1 MB were found.", Msg(form));
+            Assert.True(form.buttonFind.Enabled);
+            Assert.False(form.buttonFindCancel.Enabled);
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void Find_Cancel_StopsTheSearch_LoadsNothing_AndEnablesFindAgain()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 0, batchSize: 1);
+        string source = TestEnvironment.Folder("Source");
+        string clip = TestEnvironment.MakeVideo(Path.Combine(source, "clip0.mkv"));
+        for (int i = 1; i < 40; i++)
+            File.Copy(clip, Path.Combine(source, $"clip{i}.mkv"));
+
+        RunWizard(async form =>
+        {
+            Click(form.buttonFind);
+            Click(form.buttonFindCancel);
+            Assert.False(form.buttonFind.Enabled);
+
+            await Ui.Until(() => form.buttonFind.Enabled, what: "the search to stop");
+            Assert.Empty(Utilities.VideoFiles);
+            Assert.Equal(1, ActiveStep(form));
+            Assert.False(form.buttonFindCancel.Enabled);
+            Assert.Equal("Search was cancelled.", Msg(form));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void CopyStep_MovesOrCopiesTheCheckedVideos_AndBackFromStep3ReturnsThem()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 0, batchSize: 2);
+        string source = TestEnvironment.Folder("Source"), toConvert = TestEnvironment.Folder("ToConvert");
+        string clip = TestEnvironment.MakeVideo(Path.Combine(source, "a.mkv"));
+        File.Copy(clip, Path.Combine(source, "b.mkv"));
+        File.Copy(clip, Path.Combine(source, "c.mkv"));
+
+        RunWizard(async form =>
+        {
+            await Find(form);
+            string[] chosen = Names(Utilities.VideoFiles.Where(v => v.Checked));
+            Assert.Equal(2, chosen.Length);
+
+            // Move (the default mode).
+            Assert.False(form.cbCopyMode.Checked);
+            await RunWorkers(form.buttonCopy);
+            foreach (string name in chosen)
+            {
+                Assert.True(File.Exists(Path.Combine(toConvert, name)), name + " moved");
+                Assert.False(File.Exists(Path.Combine(source, name)), name + " left the source folder");
+            }
+            Assert.All(Utilities.VideoFiles.Where(v => v.Checked), v => Assert.Equal("File is ready to be scaled.", v.Status));
+            Assert.Equal(3, ActiveStep(form));
+            Assert.True(form.buttonResize.Enabled);
+            Assert.False(form.buttonReplace.Enabled || form.buttonResizeCancel.Enabled);
+            Assert.Equal("Videos were moved and are ready to be scaled.", Msg(form));
+
+            // Back from Step 3 puts the moved videos back where they were found.
+            Click(form.buttonBack2);
+            Assert.Equal(2, ActiveStep(form));
+            Assert.Empty(Directory.GetFiles(toConvert));
+            Assert.Equal(3, Directory.GetFiles(source).Length);
+
+            // Copy mode: the videos are in both folders.
+            form.cbCopyMode.Checked = true;
+            await RunWorkers(form.buttonCopy);
+            foreach (string name in chosen)
+                Assert.True(File.Exists(Path.Combine(toConvert, name)) && File.Exists(Path.Combine(source, name)), name + " copied");
+            Assert.Equal(3, ActiveStep(form));
+            Assert.Equal("Videos were copied and are ready to be scaled.", Msg(form));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void CopyStep_RefusesMoreThanABatch_AndReportsAVideoThatCouldNotBeMoved()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 0, batchSize: 1);
+        string source = TestEnvironment.Folder("Source");
+        string clip = TestEnvironment.MakeVideo(Path.Combine(source, "a.mkv"));
+        File.Copy(clip, Path.Combine(source, "b.mkv"));
+
+        RunWizard(async form =>
+        {
+            await Find(form);
+
+            foreach (VideoFile v in Utilities.VideoFiles)
+                v.Checked = true;
+            Click(form.buttonCopy);
+            Assert.True(IsRed(form));
+            Assert.Equal("Videos selected must be between 1 and 1. Please try again.", Msg(form));
+            Assert.True(form.buttonCopy.Enabled && form.buttonBack.Enabled && form.cbCopyMode.Enabled);
+            Assert.Equal(2, Directory.GetFiles(source).Length);
+
+            // The chosen video disappears before it is moved.
+            VideoFile gone = Utilities.VideoFiles[0];
+            Utilities.VideoFiles[1].Checked = false;
+            File.Delete(gone.FullPath);
+            await RunWorkers(form.buttonCopy);
+            Assert.Equal("Move failed.", gone.Status);
+            Assert.True(IsRed(form));
+            Assert.Equal(2, ActiveStep(form));
+            Assert.True(form.buttonCopy.Enabled && form.buttonBack.Enabled && form.cbCopyMode.Enabled);
+            form.Close();
+        });
+    }
+}
