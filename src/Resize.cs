@@ -321,9 +321,10 @@ public class Resize
             }
         }
 
-        // Only the last worker to finish runs this block. Overall success is worked out from the
-        // row statuses, because a restored failure leaves a "Conversion failed" status behind.
-        if (Utilities.bgws.Count == 0)
+        // Only the last worker to finish runs this block, unless it was cancelled. Overall success
+        // is worked out from the row statuses, because a restored failure leaves a "Conversion
+        // failed" status behind.
+        if (Utilities.bgws.Count == 0 && !e.Cancelled)
         {
             // All BGWorkers have finished 
             bool failedConversions =
