@@ -39,16 +39,19 @@ public class WizardTests
             }
         });
 
-    /// <summary>Settings for the wizard: the three folders, tiny output, quick encoding.</summary>
+    /// <summary>
+    /// Settings for the wizard: the three folders, a small output size and a quality that keeps a
+    /// scaled MakeLargeVideo above 1 MB (Resize counts an output of under 1 MB as failed).
+    /// </summary>
     private static SettingsManager Settings(int maxFileSize, int batchSize, string extensions = "*.mkv, *.mp4") =>
         TestEnvironment.WriteSettings(s =>
         {
             s.MaxFileSize = maxFileSize;
             s.BatchSize = batchSize;
             s.FileExtensions = extensions;
-            s.Width = 256;
-            s.Height = 144;
-            s.Quality = 30;
+            s.Width = 288;
+            s.Height = 162;
+            s.Quality = 18;
             s.AudioBitrate = 64;
             s.Threads = 1;
         });
@@ -72,20 +75,44 @@ public class WizardTests
         form.tblButtons2.BorderStyle == BorderStyle.Fixed3D ? 2 :
         form.tblButtons3.BorderStyle == BorderStyle.Fixed3D ? 3 : 0;
 
+    /// <summary>
+    /// Waits, with the message loop running, until the condition holds. Ui.Until's Task.Delay needs
+    /// a thread-pool thread, which Mono does not add while HandBrake keeps the CPUs busy; a
+    /// Windows Forms timer ticks on the window's thread.
+    /// </summary>
+    private static Task Until(Func<bool> condition, int timeoutSeconds, string what)
+    {
+        var done = new TaskCompletionSource<bool>();
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        var timer = new System.Windows.Forms.Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            if (condition())
+                done.TrySetResult(true);
+            else if (clock.Elapsed.TotalSeconds > timeoutSeconds)
+                done.TrySetException(new TimeoutException("Timed out waiting for " + what));
+            else
+                return;
+            timer.Dispose();
+        };
+        timer.Start();
+        return done.Task;
+    }
+
     private static async Task Find(ResizerForm form)
     {
         Click(form.buttonFind);
-        await Ui.Until(() => !form.buttonFindCancel.Enabled, 20, "the search");
+        await Until(() => !form.buttonFindCancel.Enabled, 20, "the search");
     }
 
     /// <summary>Clicks a button that starts workers in Utilities.bgws and waits for them all.</summary>
     private static async Task RunWorkers(Control button, int timeoutSeconds = 60)
     {
         Click(button);
-        await Ui.Until(() => Utilities.bgws.Count == 0, timeoutSeconds, button.Name + "'s workers");
+        await Until(() => Utilities.bgws.Count == 0, timeoutSeconds, button.Name + "'s workers");
     }
 
-    /// <summary>A video of a little under 3 MB: ffmpeg's test picture under noise.</summary>
+    /// <summary>A 2 s video of a little under 3 MB: ffmpeg's test picture under noise.</summary>
     private static string MakeLargeVideo(string path)
     {
         Directory.CreateDirectory(Path.GetDirectoryName(path)!);
@@ -184,7 +211,7 @@ public class WizardTests
             Click(form.buttonFindCancel);
             Assert.False(form.buttonFind.Enabled);
 
-            await Ui.Until(() => form.buttonFind.Enabled, what: "the search to stop");
+            await Until(() => form.buttonFind.Enabled, 20, "the search to stop");
             Assert.Empty(Utilities.VideoFiles);
             Assert.Equal(1, ActiveStep(form));
             Assert.False(form.buttonFindCancel.Enabled);
@@ -271,6 +298,120 @@ public class WizardTests
             Assert.Equal(2, ActiveStep(form));
             Assert.True(form.buttonCopy.Enabled && form.buttonBack.Enabled && form.cbCopyMode.Enabled);
             form.Close();
+        });
+    }
+
+    /// <summary>Find, then move the first batch to the pre-conversion folder: the way into Step 3.</summary>
+    private static async Task FindAndMove(ResizerForm form)
+    {
+        await Find(form);
+        await RunWorkers(form.buttonCopy);
+        Assert.Equal(3, ActiveStep(form));
+    }
+
+    private static string[] Files(string folder) =>
+        Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n).ToArray()!;
+
+    [Fact]
+    public void Scale_ConvertsTheCheckedVideosWithTheSettings_AndBackPutsTheWorkingCopiesBack()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 0, batchSize: 2);
+        string source = TestEnvironment.Folder("Source"), toConvert = TestEnvironment.Folder("ToConvert");
+        string converted = TestEnvironment.Folder("Converted");
+        File.Copy(MakeLargeVideo(Path.Combine(source, "a.mp4")), Path.Combine(source, "b.mkv"));
+
+        RunWizard(async form =>
+        {
+            await FindAndMove(form);
+            var progress = new List<string>();
+            foreach (VideoFile v in Utilities.VideoFiles)
+                v.PropertyChanged += (s, e) => { if (e.PropertyName == "Status") progress.Add(v.Status); };
+
+            await RunWorkers(form.buttonResize);
+
+            // The preset "H.264 MKV 720p30" makes .mkv files, scaled to the settings' size.
+            Assert.Equal(new[] { "a.mkv", "b.mkv" }, Files(converted));
+            Assert.Equal("288,162", Probe(Path.Combine(converted, "a.mkv"), "stream=width,height"));
+            Assert.Contains(progress, p => p.StartsWith("Scaling video: "));
+            foreach (VideoFile v in Utilities.VideoFiles)
+            {
+                Assert.StartsWith("Converted in: ", v.Status);
+                Assert.True(v.Processed);
+                Assert.EndsWith(" MB", v.FinalSize);
+                Assert.Equal("0:00:02", v.VideoLength);
+            }
+            string log = TestEnvironment.TodayLog();
+            Assert.Contains("--preset \"H.264 MKV 720p30\"", log);
+            Assert.Contains("--quality 18 ", log);
+            Assert.Contains("--ab 64 ", log);
+            Assert.Contains("-x threads=1", log);
+            var history = System.Text.Json.JsonSerializer.Deserialize<List<Utilities.conversionHistory>>(File.ReadAllText(Utilities.historyPath))!;
+            Assert.Equal(new[] { Path.Combine(converted, "a.mkv"), Path.Combine(converted, "b.mkv") },
+                history.Select(h => h.fileName).OrderBy(n => n));
+            Assert.All(history, h => Assert.Equal("H.264 MKV 720p30", h.handbrakeProfile));
+            Assert.True(Utilities.videosResized);
+            Assert.True(form.buttonReplace.Enabled);
+            Assert.False(form.buttonResize.Enabled);
+
+            // Back: the scaled videos go, the working copies return to the source folder.
+            Click(form.buttonBack2);
+            Assert.Empty(Files(converted));
+            Assert.Empty(Files(toConvert));
+            Assert.Equal(new[] { "a.mp4", "b.mkv" }, Files(source));
+            Assert.Equal(2, ActiveStep(form));
+        });
+    }
+
+    [Fact]
+    public void Scale_AVideoHandBrakeCannotReadGoesBackToItsFolder_AndTheOthersAreScaled()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 0, batchSize: 2);
+        string source = TestEnvironment.Folder("Source"), converted = TestEnvironment.Folder("Converted");
+        MakeLargeVideo(Path.Combine(source, "good.mkv"));
+        File.WriteAllText(Path.Combine(source, "broken.mkv"), "not a video");
+
+        RunWizard(async form =>
+        {
+            await FindAndMove(form);
+            await RunWorkers(form.buttonResize);
+
+            VideoFile broken = Utilities.VideoFiles.Single(v => v.Filename == "broken.mkv");
+            Assert.Equal("Conversion failed - original video recovered", broken.Status);
+            Assert.False(broken.Checked);
+            Assert.Equal(new[] { "broken.mkv" }, Files(source));
+            Assert.Equal(new[] { "good.mkv" }, Files(converted));
+            Assert.StartsWith("Converted in: ", Utilities.VideoFiles.Single(v => v.Filename == "good.mkv").Status);
+            Assert.False(Utilities.videosResized);
+            Assert.True(form.buttonReplace.Enabled);
+        });
+    }
+
+    [Fact]
+    public void Scale_Cancel_StopsHandBrake_DeletesTheConvertedFiles_AndAllowsScalingAgain()
+    {
+        TestEnvironment.Reset();
+        TestEnvironment.WriteSettings(s => { s.MaxFileSize = 0; s.FileExtensions = "*.mkv"; s.Width = 1280; s.Height = 720; });
+        string converted = TestEnvironment.Folder("Converted");
+        TestEnvironment.MakeVideo(Path.Combine(TestEnvironment.Folder("Source"), "long.mkv"), seconds: 60);
+
+        RunWizard(async form =>
+        {
+            await FindAndMove(form);
+            VideoFile video = Utilities.VideoFiles[0];
+            Click(form.buttonResize);
+            await Until(() => video.Status.StartsWith("Scaling video: ") && video.CurrentSize != "", 30, "HandBrake's progress");
+
+            Click(form.buttonResizeCancel);
+            await Until(() => Utilities.bgws.Count == 0, 30, "the cancelled worker");
+
+            Assert.Equal("Cancelled", video.Status);
+            Assert.Empty(Files(converted));
+            Assert.Empty(Utilities.PIDs);
+            Assert.True(form.buttonResize.Enabled && form.buttonBack2.Enabled);
+            Assert.False(form.buttonReplace.Enabled);
+            Assert.False(Utilities.videosResized);
         });
     }
 }
