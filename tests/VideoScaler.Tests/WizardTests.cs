@@ -414,4 +414,165 @@ public class WizardTests
             Assert.False(Utilities.videosResized);
         });
     }
+
+    [Fact]
+    public void Replace_PutsTheScaledVideoInPlace_ThenSelectsTheNextBatch_UntilAllAreProcessed()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 0, batchSize: 1);
+        string source = TestEnvironment.Folder("Source");
+        string[] folders = { TestEnvironment.Folder("ToConvert"), TestEnvironment.Folder("Converted") };
+        Directory.CreateDirectory(Path.Combine(source, "Sub"));
+        File.Copy(MakeLargeVideo(Path.Combine(source, "a.mkv")), Path.Combine(source, "Sub", "b.mkv"));
+
+        RunWizard(async form =>
+        {
+            await FindAndMove(form);
+            VideoFile first = Utilities.VideoFiles.Single(v => v.Checked), second = Utilities.VideoFiles.Single(v => !v.Checked);
+            await RunWorkers(form.buttonResize);
+            await RunWorkers(form.buttonReplace);
+
+            Assert.Equal($"Replaced in {first.SourceFolder}.", first.Status);
+            Assert.True(first.Replaced);
+            Assert.False(first.Checked);
+            Assert.Equal("288,162", Probe(first.FullPath, "stream=width,height"));
+            Assert.Equal(new[] { first.Filename }, Files(first.SourceFolder));
+            Assert.All(folders, f => Assert.Empty(Files(f)));
+            Assert.True(Utilities.videosReplaced);
+            Assert.True(form.btnRenamer.Enabled);
+            // The next batch.
+            Assert.True(second.Checked);
+            Assert.Equal(2, ActiveStep(form));
+            Assert.Equal("Completed replacing files. Ready for next batch.", Msg(form));
+
+            await RunWorkers(form.buttonCopy);
+            await RunWorkers(form.buttonResize);
+            await RunWorkers(form.buttonReplace);
+            Assert.True(second.Replaced);
+            Assert.Equal("288,162", Probe(second.FullPath, "stream=width,height"));
+            Assert.Equal("All videos have been processed.", Msg(form));
+            Assert.Equal(1, ActiveStep(form));
+        });
+    }
+
+    [Fact]
+    public void Replace_WhenTheScaledVideoCannotBeMovedIn_KeepsTheOriginal_AndOffersReplaceAgain()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 0, batchSize: 1);
+        string source = TestEnvironment.Folder("Source"), converted = TestEnvironment.Folder("Converted");
+        string clip = MakeLargeVideo(Path.Combine(source, "clip.mp4"));
+        byte[] original = File.ReadAllBytes(clip);
+
+        RunWizard(async form =>
+        {
+            // Copy mode: the original stays in the source folder and Replace sets it aside first.
+            await Find(form);
+            form.cbCopyMode.Checked = true;
+            await RunWorkers(form.buttonCopy);
+            await RunWorkers(form.buttonResize);
+            // Another file already has the scaled video's name in the source folder.
+            File.WriteAllText(Path.Combine(source, "clip.mkv"), "someone else's");
+
+            await RunWorkers(form.buttonReplace);
+
+            Assert.StartsWith("Error:", Utilities.VideoFiles[0].Status);
+            Assert.Equal(original, File.ReadAllBytes(clip));
+            Assert.Equal("someone else's", File.ReadAllText(Path.Combine(source, "clip.mkv")));
+            Assert.Equal(new[] { "clip.mkv", "clip.mp4" }, Files(source));
+            Assert.Equal(new[] { "clip.mkv" }, Files(converted));
+            Assert.True(IsRed(form));
+            Assert.True(form.buttonReplace.Enabled);
+            Assert.False(Utilities.videosReplaced);
+        });
+    }
+
+    [Fact]
+    public void MovieRenamer_VideosFromItsArgsInAreLoaded_AndTheReplacedOnesAreHandedBack()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 0, batchSize: 3);
+        string source = TestEnvironment.Folder("Source");
+        string video = MakeLargeVideo(Path.Combine(source, "movie.mkv"));
+        File.WriteAllText(Path.Combine(source, "empty.mkv"), "");
+        File.WriteAllLines(Utilities.argsIn, new[] { video, Path.Combine(source, "empty.mkv"), Path.Combine(source, "gone.mkv") });
+        // MovieRenamer's stand-in where the program looks for it, as start.sh puts it.
+        string renamerFolder = Path.GetDirectoryName(Utilities.argsOut)!;
+        Directory.CreateDirectory(renamerFolder);
+        TestEnvironment.Run("ln", $"-sfn \"{Path.Combine(TestEnvironment.StubsFolder, "MovieRenamer.exe")}\" \"{Path.Combine(renamerFolder, "MovieRenamer.exe")}\"");
+        File.Delete(Utilities.argsOut);
+        string standInLog = Path.Combine(Utilities.appDataPath, "standins.log");
+        Environment.SetEnvironmentVariable("VIDEOSCALER_STANDIN_LOG", standInLog);
+        bool closed = false;
+
+        try
+        {
+            RunWizard(async form =>
+            {
+                Assert.Equal(new[] { "movie.mkv" }, Names(Utilities.VideoFiles));
+                Assert.True(Utilities.VideoFiles[0].Checked);
+                Assert.False(File.Exists(Utilities.argsIn));
+                Assert.Equal(2, ActiveStep(form));
+                Assert.StartsWith("Large videos received from MovieRenamer: 1.  1 file(s) were below the 0 MB", Msg(form));
+                Assert.True(form.btnRenamer.Visible);
+
+                await RunWorkers(form.buttonCopy);
+                await RunWorkers(form.buttonResize);
+                await RunWorkers(form.buttonReplace);
+                Click(form.btnRenamer);
+                closed = form.IsDisposed;
+            });
+
+            Assert.True(closed);
+            Assert.Equal(new[] { video }, File.ReadAllLines(Utilities.argsOut));
+            // The stand-in notes the videos it was handed; HandBrakeCLI's stand-in notes its runs there too.
+            string[] received = { };
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (received.Length == 0 && clock.Elapsed.TotalSeconds < 10)
+            {
+                Thread.Sleep(100);
+                received = File.ReadAllLines(standInLog).Where(l => l.StartsWith("MovieRenamer ")).ToArray();
+            }
+            Assert.Equal(new[] { "MovieRenamer " + video }, received);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("VIDEOSCALER_STANDIN_LOG", null);
+        }
+    }
+
+    [Fact]
+    public void Closing_IsRefusedWhileScaling_OrBeforeReplacing_AndOtherwisePutsWorkingCopiesBack()
+    {
+        TestEnvironment.Reset();
+        Settings(maxFileSize: 0, batchSize: 1);
+        string source = TestEnvironment.Folder("Source"), toConvert = TestEnvironment.Folder("ToConvert");
+        MakeLargeVideo(Path.Combine(source, "a.mkv"));
+
+        RunWizard(async form =>
+        {
+            await FindAndMove(form);
+            form.Close();
+            Assert.True(form.IsDisposed);
+            Assert.Equal(new[] { "a.mkv" }, Files(source));
+            Assert.Empty(Files(toConvert));
+            Assert.Contains("Exited the application gracefully.", TestEnvironment.TodayLog());
+        });
+
+        RunWizard(async form =>
+        {
+            await FindAndMove(form);
+            Click(form.buttonResize);
+            form.Close();
+            Assert.False(form.IsDisposed);
+            Assert.Equal("Cannot exit the application:  background workers are still running.", Msg(form));
+
+            await Until(() => Utilities.bgws.Count == 0, 60, "the scaling");
+            form.Close();
+            Assert.False(form.IsDisposed);
+            Assert.Equal("Scaled videos need to be replaced before exiting.", Msg(form));
+            Assert.True(IsRed(form));
+            Assert.Equal(new[] { "a.mkv" }, Files(toConvert));
+        });
+    }
 }
