@@ -98,7 +98,6 @@ namespace VideoScaler
             {
                 LogThis.Error("Search failed: " + e.Error.Message);
                 _form.SetActiveBox("Step1");
-                _form.buttonFindCancel.Enabled = false;
                 _form.Display_Msg("Search failed: " + e.Error.Message, "Red");
                 return;
             }
@@ -112,7 +111,6 @@ namespace VideoScaler
             Utilities.PlaySound(Utilities.soundEnabled, "Find");
             LogThis.Info($"Large videos found: {Utilities.VideoFiles.Count}.");
 
-            // Each step's box turns its own buttons on or off, Step 1's Find-Cancel included.
             if (Utilities.VideoFiles.Count > 0)
             {
                 _form.SetActiveBox("Step2");
@@ -123,7 +121,6 @@ namespace VideoScaler
             else
             {
                 _form.SetActiveBox("Step1");
-                _form.buttonFindCancel.Enabled = false;
                 _form.Display_Msg($"No videos larger than {maxFileSize} MB were found.");
             }
         }

@@ -1383,6 +1383,7 @@ namespace VideoScaler
             {
                 case "Step1":
                     Activate_Step(tblButtons1);
+                    buttonFindCancel.Enabled = false; // no search is running: Find turns it on
                     Deactivate_Step(tblButtons2);
                     Deactivate_Step(tblButtons3);
                     break;
