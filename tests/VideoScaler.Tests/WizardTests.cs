@@ -147,6 +147,7 @@ public class WizardTests
         RunWizard(async form =>
         {
             Assert.Equal(1, ActiveStep(form));
+            Assert.False(form.buttonFindCancel.Enabled);
 
             await Find(form);
 
