@@ -121,8 +121,9 @@ public class WizardTests
         return path;
     }
 
-    private static string Probe(string path, string entries) =>
-        TestEnvironment.Run("ffprobe", $"-v error -select_streams v:0 -show_entries {entries} -of csv=p=0 \"{path}\"").Trim();
+    /// <summary>The video's picture size as ffprobe reads it, e.g. "288,162".</summary>
+    private static string PictureSize(string path) =>
+        TestEnvironment.Run("ffprobe", $"-v error -select_streams v:0 -show_entries stream=width,height -of csv=p=0 \"{path}\"").Trim();
 
     private static string Msg(ResizerForm form) => form.lblStatus.Text;
 
@@ -333,7 +334,7 @@ public class WizardTests
 
             // The preset "H.264 MKV 720p30" makes .mkv files, scaled to the settings' size.
             Assert.Equal(new[] { "a.mkv", "b.mkv" }, Files(converted));
-            Assert.Equal("288,162", Probe(Path.Combine(converted, "a.mkv"), "stream=width,height"));
+            Assert.Equal("288,162", PictureSize(Path.Combine(converted, "a.mkv")));
             Assert.Contains(progress, p => p.StartsWith("Scaling video: "));
             foreach (VideoFile v in Utilities.VideoFiles)
             {
@@ -436,7 +437,7 @@ public class WizardTests
             Assert.Equal($"Replaced in {first.SourceFolder}.", first.Status);
             Assert.True(first.Replaced);
             Assert.False(first.Checked);
-            Assert.Equal("288,162", Probe(first.FullPath, "stream=width,height"));
+            Assert.Equal("288,162", PictureSize(first.FullPath));
             Assert.Equal(new[] { first.Filename }, Files(first.SourceFolder));
             Assert.All(folders, f => Assert.Empty(Files(f)));
             Assert.True(Utilities.videosReplaced);
@@ -450,7 +451,7 @@ public class WizardTests
             await RunWorkers(form.buttonResize);
             await RunWorkers(form.buttonReplace);
             Assert.True(second.Replaced);
-            Assert.Equal("288,162", Probe(second.FullPath, "stream=width,height"));
+            Assert.Equal("288,162", PictureSize(second.FullPath));
             Assert.Equal("All videos have been processed.", Msg(form));
             Assert.Equal(1, ActiveStep(form));
         });
