@@ -940,11 +940,11 @@ namespace VideoScaler
                     else
                     {
 
-                        if (File.Exists(originalPath))
-                            File.Delete(originalPath);
-
                         if (File.Exists(convertedPath))
-                            File.Move(convertedPath, originalPath);
+                            File.Delete(convertedPath);
+
+                        if (File.Exists(originalPath))
+                            File.Move(originalPath, video.FullPath);
                     }
                     video.Status = "File is ready to be scaled.";
                 }
@@ -1383,6 +1383,7 @@ namespace VideoScaler
             {
                 case "Step1":
                     Activate_Step(tblButtons1);
+                    buttonFindCancel.Enabled = false; // no search is running: Find turns it on
                     Deactivate_Step(tblButtons2);
                     Deactivate_Step(tblButtons3);
                     break;

@@ -114,24 +114,29 @@ public static class TestEnvironment
 public static class Ui
 {
     /// <summary>
-    /// Runs the script on the UI thread inside a message loop. With runLoop, that loop is the
-    /// program's own (e.g. Program.Main) and the run ends when the program ends; without it, the
+    /// Runs the script on a new UI thread inside a message loop. With runLoop, that loop is the
+    /// program's own (e.g. Program.Main) and the thread ends when the program ends; without it, the
     /// loop ends with the script.
     /// </summary>
     public static void Run(Func<Task> script, Action? runLoop = null, int timeoutSeconds = 120)
     {
         Exception? failure = null;
-        var finished = new ManualResetEventSlim();
-        UiThread.Post(() =>
+        var thread = new Thread(() =>
         {
-            var context = new ApplicationContext();
+            // Under Mono a second UI thread needs its own context and a main form (UiThreadContext).
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            var ui = new UiThreadContext();
+            SynchronizationContext.SetSynchronizationContext(ui);
+            var host = new Form { ShowInTaskbar = false, FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Location = new Point(-100, -100), Size = new Size(1, 1) };
+            var context = new ApplicationContext(host);
             var start = new System.Windows.Forms.Timer { Interval = 10 };
             start.Tick += async (s, e) =>
             {
                 start.Dispose();
+                SynchronizationContext.SetSynchronizationContext(ui);
                 try { await script(); }
                 catch (Exception ex) { failure = ex; }
-                finally { if (runLoop == null) context.ExitThread(); }
+                finally { if (runLoop == null) host.Close(); }
             };
             start.Start();
             try
@@ -140,9 +145,10 @@ public static class Ui
                 else Application.Run(context);
             }
             catch (Exception ex) { failure ??= ex; }
-            finished.Set();
         });
-        if (!finished.Wait(TimeSpan.FromSeconds(timeoutSeconds)))
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        if (!thread.Join(TimeSpan.FromSeconds(timeoutSeconds)))
             throw new TimeoutException($"The UI did not finish within {timeoutSeconds} s.");
         if (failure != null)
             ExceptionDispatchInfo.Capture(failure).Throw();
@@ -208,21 +214,20 @@ public sealed class StandIn : IDisposable
 }
 
 /// <summary>
-/// The one UI thread of the test run, as a program has one. Mono's Windows Forms keeps some state
-/// for the first thread that used it: the control that its synchronization context posts await
-/// continuations and BackgroundWorker completions to, and the hidden window that gets the quit
-/// message of a loop without a main form. A later UI thread would wait for them for ever.
+/// The UI thread's SynchronizationContext for Ui.Run. Mono's WindowsFormsSynchronizationContext
+/// posts through one static control made on the first UI thread of the process, so after the first
+/// test an await (and a BackgroundWorker's completion) never comes back; and Mono ends a later
+/// thread's message loop only when its main form closes (ExitThread posts the quit to the first
+/// thread). This context posts to a control of its own thread and stays installed there.
 /// </summary>
-public static class UiThread
+public sealed class UiThreadContext : SynchronizationContext
 {
-    private static readonly System.Collections.Concurrent.BlockingCollection<Action> Runs = new();
+    private readonly Control _control = new Control();
 
-    static UiThread()
-    {
-        var thread = new Thread(() => { foreach (Action run in Runs.GetConsumingEnumerable()) run(); }) { IsBackground = true };
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-    }
+    public UiThreadContext() => _control.CreateControl();
 
-    public static void Post(Action run) => Runs.Add(run);
+    public override void Post(SendOrPostCallback d, object? state) =>
+        _control.BeginInvoke(new Action(() => { SetSynchronizationContext(this); d(state); }));
+
+    public override SynchronizationContext CreateCopy() => this;
 }
