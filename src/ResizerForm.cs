@@ -1229,7 +1229,7 @@ namespace VideoScaler
 
                 sw.WriteLine($"Scaling operations to date:\t{totalConversions}");
                 sw.WriteLine($"Overall scaling reduction:\t{overallReduction:#0.##}%");
-                sw.WriteLine($"Total disk space savings:\t{totalDiff:#,##0.##} GB");
+                sw.WriteLine($"Total disk space savings:\t{totalDiff / 1024:#,##0.##} GB");
                 sw.WriteLine("");
                 sw.WriteLine("****************** End of Report ******************");
 
