@@ -30,6 +30,9 @@ public static class TestEnvironment
         SetStatic(typeof(Utilities), "presetsFile", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "presets.json"));
         // ffprobe.exe (and the other command stand-ins) are found on the PATH.
         Environment.SetEnvironmentVariable("PATH", Path.Combine(StubsFolder, "bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
+        // As start.sh: the program's fixed addresses (stubs/urls, see bin/xdg-open) and %WINDIR%\explorer.exe.
+        Environment.SetEnvironmentVariable("PATH", Path.Combine(StubsFolder, "urls") + ":" + Environment.GetEnvironmentVariable("PATH"));
+        Environment.SetEnvironmentVariable("WINDIR", Path.Combine(StubsFolder, "windir"));
     }
 
     /// <summary>Empties the program's data folder and its shared state.</summary>
@@ -42,6 +45,7 @@ public static class TestEnvironment
         Utilities.InitializeLogging();
 
         Utilities.VideoFiles.Clear();
+        MonoUiThread.UnbindVideoList();
         Utilities.foundFiles.Clear();
         Utilities.bgws.Clear();
         Utilities.PIDs.Clear();
@@ -123,6 +127,7 @@ public static class Ui
         Exception? failure = null;
         var thread = new Thread(() =>
         {
+            MonoUiThread.Adopt();
             var context = new ApplicationContext();
             var start = new System.Windows.Forms.Timer { Interval = 10 };
             start.Tick += async (s, e) =>
@@ -175,9 +180,9 @@ public sealed class StandIn : IDisposable
 {
     private readonly Process _process;
 
-    private StandIn(string script, int port)
+    private StandIn(string script, int port, string arguments = "")
     {
-        _process = Process.Start(new ProcessStartInfo("python3", $"\"{Path.Combine(TestEnvironment.StubsFolder, script)}\" {port}")
+        _process = Process.Start(new ProcessStartInfo("python3", $"\"{Path.Combine(TestEnvironment.StubsFolder, script)}\" {port} {arguments}")
         { UseShellExecute = false, RedirectStandardError = true })!;
         _process.ErrorDataReceived += (s, e) => { };
         _process.BeginErrorReadLine();
@@ -199,10 +204,52 @@ public sealed class StandIn : IDisposable
     /// <summary>The web API stand-in on App.config's ApiBaseUrl port.</summary>
     public static StandIn Api() => new StandIn("api_server.py", 5080);
 
+    /// <summary>The mail server stand-in on App.config's SmtpPort: each message is saved in the folder.</summary>
+    public static StandIn Mail(string folder) => new StandIn("smtp_server.py", 2525, $"\"{folder}\"");
+
     public void Dispose()
     {
         if (!_process.HasExited) _process.Kill();
         _process.WaitForExit();
         _process.Dispose();
     }
+}
+
+/// <summary>
+/// Mono's Windows Forms ties two per-process objects to the first UI thread: the control through
+/// which WindowsFormsSynchronizationContext posts each await's continuation, and the hidden
+/// "foster parent" window whose queue gets the quit message when a loop without a main form ends
+/// (ApplicationContext.ExitThread). On a later test's UI thread both would post to that dead
+/// thread and nothing would arrive, so each UI thread adopts them.
+/// </summary>
+public static class MonoUiThread
+{
+    private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic;
+
+    public static void Adopt()
+    {
+        var control = new Control();
+        control.CreateControl();
+        typeof(WindowsFormsSynchronizationContext)
+            .GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, control);
+
+        Assembly forms = typeof(Control).Assembly;
+        Type? x11 = forms.GetType("System.Windows.Forms.XplatUIX11"), hwnd = forms.GetType("System.Windows.Forms.Hwnd");
+        object? driver = x11?.GetMethod("GetInstance", BindingFlags.Static | Any)?.Invoke(null, null);
+        if (driver == null || hwnd == null)
+            return;
+        object? foster = hwnd.GetMethod("ObjectFromHandle", BindingFlags.Static | Any)!
+            .Invoke(null, new[] { x11!.GetField("FosterParent", BindingFlags.Static | Any)!.GetValue(null) });
+        object queue = x11.GetMethod("ThreadQueue", BindingFlags.Instance | Any)!.Invoke(driver, new object[] { Thread.CurrentThread });
+        hwnd.GetProperty("Queue", BindingFlags.Instance | Any)!.SetValue(foster, queue);
+    }
+
+    /// <summary>
+    /// Each test's main window binds its grid to the static Utilities.VideoFiles, and under Mono the
+    /// grids of earlier tests' closed windows stay bound: a row removed later would reach their
+    /// stale rows and throw.
+    /// </summary>
+    public static void UnbindVideoList() =>
+        typeof(System.ComponentModel.BindingList<VideoFile>).GetField("_onListChanged", BindingFlags.Instance | BindingFlags.NonPublic)!
+            .SetValue(Utilities.VideoFiles, null);
 }
