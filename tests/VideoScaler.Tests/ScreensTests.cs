@@ -605,15 +605,20 @@ public class ScreensTests
     {
         RunLicensed(async main =>
         {
-            var info = File.ReadAllLines("/proc/meminfo").Select(l => l.Split(new[] { ':', ' ' }, StringSplitOptions.RemoveEmptyEntries))
-                .ToDictionary(p => p[0], p => double.Parse(p[1]));
-            int memory = (int)Math.Round(info["Committed_AS"] * 100 / info["CommitLimit"]);
-            // Keeps one processor busy while the gauges are read.
+            // The committed share of the commit limit, as Windows' "% Committed Bytes In Use".
+            int Memory()
+            {
+                var info = File.ReadAllLines("/proc/meminfo").Select(l => l.Split(new[] { ':', ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                    .ToDictionary(p => p[0], p => double.Parse(p[1]));
+                return (int)Math.Round(info["Committed_AS"] * 100 / info["CommitLimit"]);
+            }
+            // Keeps one processor busy while the gauges are read; the machine's memory use moves
+            // with other programs, so the gauge is read against it until they agree.
             using var busy = new CancellationTokenSource();
             _ = Task.Run(() => { while (!busy.IsCancellationRequested) { } });
             await Ui.Until(() => main.dualProgressBar.TopValue >= Math.Max(1, 100 / Environment.ProcessorCount / 2), what: "the processor gauge");
             busy.Cancel();
-            Assert.InRange(main.dualProgressBar.BottomValue, memory - 3, memory + 3);
+            await Ui.Until(() => Math.Abs(main.dualProgressBar.BottomValue - Memory()) <= 2, timeoutSeconds: 10, what: "the memory gauge");
         });
     }
 }
