@@ -371,7 +371,7 @@ public class ScreensTests
     }
 
     [Fact]
-    public void GridMenu_PlaysTheWorkingCopy_OrTheConvertedVideo_WhenTheOriginalIsGone()
+    public void GridMenu_PlaysTheWorkingCopy_OrTheConvertedVideo_WhenTheOriginalIsGone_AndNothingWithoutAVideo()
     {
         RunLicensed(async main =>
         {
@@ -391,9 +391,9 @@ public class ScreensTests
             }
 
             File.Delete(converted);
-            main.Call("videoListPlayVideo_Click", main, EventArgs.Empty);
-            Assert.Equal("Original video cannot be found to play.", Status(main));
-            Assert.True(IsRed(main));
+            ContextMenuStrip gone = RightClick(main, 0);
+            Assert.False(MenuItem(gone, "Play &Video").Enabled);
+            gone.Close();
         }, s => s.MaxFileSize = 0);
     }
 
