@@ -30,6 +30,9 @@ public static class TestEnvironment
         SetStatic(typeof(Utilities), "presetsFile", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "presets.json"));
         // ffprobe.exe (and the other command stand-ins) are found on the PATH.
         Environment.SetEnvironmentVariable("PATH", Path.Combine(StubsFolder, "bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
+        // As start.sh: the program's fixed addresses (stubs/urls, see bin/xdg-open) and %WINDIR%\explorer.exe.
+        Environment.SetEnvironmentVariable("PATH", Path.Combine(StubsFolder, "urls") + ":" + Environment.GetEnvironmentVariable("PATH"));
+        Environment.SetEnvironmentVariable("WINDIR", Path.Combine(StubsFolder, "windir"));
     }
 
     /// <summary>Empties the program's data folder and its shared state.</summary>
@@ -42,6 +45,7 @@ public static class TestEnvironment
         Utilities.InitializeLogging();
 
         Utilities.VideoFiles.Clear();
+        VideoListBinding.Unbind();
         Utilities.foundFiles.Clear();
         Utilities.bgws.Clear();
         Utilities.PIDs.Clear();
@@ -181,9 +185,9 @@ public sealed class StandIn : IDisposable
 {
     private readonly Process _process;
 
-    private StandIn(string script, int port)
+    private StandIn(string script, int port, string arguments = "")
     {
-        _process = Process.Start(new ProcessStartInfo("python3", $"\"{Path.Combine(TestEnvironment.StubsFolder, script)}\" {port}")
+        _process = Process.Start(new ProcessStartInfo("python3", $"\"{Path.Combine(TestEnvironment.StubsFolder, script)}\" {port} {arguments}")
         { UseShellExecute = false, RedirectStandardError = true })!;
         _process.ErrorDataReceived += (s, e) => { };
         _process.BeginErrorReadLine();
@@ -204,6 +208,9 @@ public sealed class StandIn : IDisposable
 
     /// <summary>The web API stand-in on App.config's ApiBaseUrl port.</summary>
     public static StandIn Api() => new StandIn("api_server.py", 5080);
+
+    /// <summary>The mail server stand-in on App.config's SmtpPort: each message is saved in the folder.</summary>
+    public static StandIn Mail(string folder) => new StandIn("smtp_server.py", 2525, $"\"{folder}\"");
 
     public void Dispose()
     {
@@ -230,4 +237,16 @@ public sealed class UiThreadContext : SynchronizationContext
         _control.BeginInvoke(new Action(() => { SetSynchronizationContext(this); d(state); }));
 
     public override SynchronizationContext CreateCopy() => this;
+}
+
+/// <summary>
+/// Each test's main window binds its grid to the static Utilities.VideoFiles, and under Mono the
+/// grids of earlier tests' closed windows stay bound: a row removed later would reach their stale
+/// rows and throw.
+/// </summary>
+public static class VideoListBinding
+{
+    public static void Unbind() =>
+        typeof(System.ComponentModel.BindingList<VideoFile>).GetField("_onListChanged", BindingFlags.Instance | BindingFlags.NonPublic)!
+            .SetValue(Utilities.VideoFiles, null);
 }
