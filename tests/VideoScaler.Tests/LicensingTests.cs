@@ -450,20 +450,8 @@ public class LicensingTests
         Assert.DoesNotContain("problem report", stored);
 
         string outbox = Directory.CreateDirectory(Path.Combine(Utilities.appDataPath, "mail-out")).FullName;
-        using (var smtp = Process.Start(new ProcessStartInfo("python3",
-                   $"\"{Path.Combine(TestEnvironment.StubsFolder, "smtp_server.py")}\" 2525 \"{outbox}\"") { UseShellExecute = false })!)
-        {
-            try
-            {
-                WaitForPort(2525);
-                Utilities.Send_Queued_Mail();
-            }
-            finally
-            {
-                smtp.Kill();
-                smtp.WaitForExit();
-            }
-        }
+        using (StandIn.Mail(outbox))
+            Utilities.Send_Queued_Mail();
 
         string sent = string.Join("\n", Directory.GetFiles(outbox).Select(File.ReadAllText));
         Assert.Equal(2, Directory.GetFiles(outbox).Length);
@@ -471,23 +459,6 @@ public class LicensingTests
         Assert.Contains("Subject: Second problem report", sent);
         Assert.False(File.Exists(Utilities.binMailQueuePath));
         Assert.False(File.Exists(Utilities.mailQueuePath));
-    }
-
-    private static void WaitForPort(int port)
-    {
-        var clock = Stopwatch.StartNew();
-        while (true)
-        {
-            try
-            {
-                using var client = new System.Net.Sockets.TcpClient("127.0.0.1", port);
-                return;
-            }
-            catch (System.Net.Sockets.SocketException) when (clock.Elapsed.TotalSeconds < 15)
-            {
-                Thread.Sleep(100);
-            }
-        }
     }
 
     /// <summary>The System log as Windows writes it, from the oldest event on.</summary>
