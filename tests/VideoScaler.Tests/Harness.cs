@@ -117,6 +117,8 @@ public static class TestEnvironment
 /// </summary>
 public static class Ui
 {
+    private static bool _stuck;
+
     /// <summary>
     /// Runs the script on a new UI thread inside a message loop. With runLoop, that loop is the
     /// program's own (e.g. Program.Main) and the thread ends when the program ends; without it, the
@@ -124,6 +126,11 @@ public static class Ui
     /// </summary>
     public static void Run(Func<Task> script, Action? runLoop = null, int timeoutSeconds = 120)
     {
+        // A UI thread that never finished keeps Mono's Windows Forms from serving later ones, and
+        // each later test would wait out its own timeout; they fail at once (tests/run.sh runs them
+        // again in a process of their own).
+        if (_stuck)
+            throw new InvalidOperationException("An earlier test's UI thread is stuck in this process.");
         Exception? failure = null;
         var thread = new Thread(() =>
         {
@@ -153,7 +160,10 @@ public static class Ui
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
         if (!thread.Join(TimeSpan.FromSeconds(timeoutSeconds)))
+        {
+            _stuck = true;
             throw new TimeoutException($"The UI did not finish within {timeoutSeconds} s.");
+        }
         if (failure != null)
             ExceptionDispatchInfo.Capture(failure).Throw();
     }
