@@ -28,10 +28,9 @@ public static class TestEnvironment
         // the build put presets.json and the HandBrakeCLI.exe link.
         SetStatic(typeof(Utilities), "HandBrakePath", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HandBrakeCLI.exe"));
         SetStatic(typeof(Utilities), "presetsFile", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "presets.json"));
-        // ffprobe.exe (and the other command stand-ins) are found on the PATH.
-        Environment.SetEnvironmentVariable("PATH", Path.Combine(StubsFolder, "bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
-        // As start.sh: the program's fixed addresses (stubs/urls, see bin/xdg-open) and %WINDIR%\explorer.exe.
-        Environment.SetEnvironmentVariable("PATH", Path.Combine(StubsFolder, "urls") + ":" + Environment.GetEnvironmentVariable("PATH"));
+        // As start.sh: ffprobe.exe (and the other command stand-ins) and the program's fixed
+        // addresses (stubs/urls, see bin/xdg-open) are found on the PATH; %WINDIR%\explorer.exe.
+        Environment.SetEnvironmentVariable("PATH", Path.Combine(StubsFolder, "urls") + ":" + Path.Combine(StubsFolder, "bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
         Environment.SetEnvironmentVariable("WINDIR", Path.Combine(StubsFolder, "windir"));
     }
 
