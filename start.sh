@@ -10,10 +10,12 @@ data="${XDG_DATA_HOME:-$HOME/.local/share}"
 mkdir -p "$data/MovieRenamer"
 ln -sfn "$here/stubs/MovieRenamer.exe" "$data/MovieRenamer/MovieRenamer.exe"
 
-# The program's web API and mail server, on the loopback ports of src/App.config.
+# The program's web API, update server and mail server, on the loopback ports of src/App.config.
+# The update server announces VIDEOSCALER_UPDATE_VERSION when it is set, else the program's own version.
 python3 "$here/stubs/api_server.py" 5080 & api=$!
+python3 "$here/stubs/api_server.py" 5081 "${VIDEOSCALER_UPDATE_VERSION:-2.2.0.0}" & update=$!
 python3 "$here/stubs/smtp_server.py" 2525 "$here/mail-out" & smtp=$!
-trap 'kill $api $smtp 2>/dev/null' EXIT
+trap 'kill $api $update $smtp 2>/dev/null' EXIT
 
 # Backslash paths, ffprobe.exe and the URL opener on the PATH, Explorer under %WINDIR%.
 export MONO_IOMAP=all

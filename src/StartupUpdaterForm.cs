@@ -85,11 +85,14 @@ namespace VideoScaler
         /// <param name="e">The event data.</param>
         private void StartupUpdaterForm_Shown(object sender, EventArgs e)
         {
-            // The returned HRESULT is ignored. Where this attribute is not supported, the title
-            // bar keeps its default colour and the form still shows.
-            int DARK_MODE_ON = 0x00B48246;
-            // Marshal.SizeOf on an int passes 4 bytes, the size of the value being sent.
-            DwmSetWindowAttribute(this.Handle, 35, ref DARK_MODE_ON, Marshal.SizeOf(DARK_MODE_ON));
+            // The returned HRESULT is ignored. Only Windows 11 has this attribute (and dwmapi is
+            // not there under Mono); elsewhere the title bar keeps its default colour.
+            if (Utilities.Check_Windows11())
+            {
+                int DARK_MODE_ON = 0x00B48246;
+                // Marshal.SizeOf on an int passes 4 bytes, the size of the value being sent.
+                DwmSetWindowAttribute(this.Handle, 35, ref DARK_MODE_ON, Marshal.SizeOf(DARK_MODE_ON));
+            }
         }
         
         /// <summary>

@@ -21,7 +21,7 @@ namespace VideoScaler
             string appName = Path.GetFileNameWithoutExtension(exePath);
 
             string versionUrl =
-                $"https://deploy.norrovo-pm.example/{appName}/version.json";
+                $"{Utilities.Get_EmailSetting("UpdateBaseUrl")}{appName}/version.json";
             LogThis.Debug("Version URL: " + versionUrl);
 
             string currentVersion = FileVersionInfo

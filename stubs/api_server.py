@@ -10,10 +10,14 @@ billing:        GET  /api/health                     status "ok", Stripe configu
 tests only:     POST /test/orders/<id>/paid          {"name", "email"[, "licenseType"]}: marks the order paid
                                                      ("success"), for the licence type given, else the one ordered
                 GET  /test/orders/<id>               the whole order, serial included
+update server:  GET  /<app>/version.json              project "VideoScaler", the announced version, baseUrl /<app>
+                GET  /<app>/VideoScaler-Update.exe   the updater stand-in (stubs/updater), when it is built
 Every /api request must carry the x-api-key header of App.config. Unknown orders get 404.
-Usage: api_server.py [port] (default 5080)
+Usage: api_server.py [port [announced version [updater]]] (defaults: 5080, 2.2.0.0, the built updater
+stand-in); start.sh runs it a second time as the update server, on App.config's UpdateBaseUrl port.
 """
 import json
+import os
 import sys
 import uuid
 from datetime import datetime, timezone
@@ -21,6 +25,9 @@ from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
 API_KEY = "local-stand-in-key"
 ORDERS = {}
+VERSION = sys.argv[2] if len(sys.argv) > 2 else "2.2.0.0"
+UPDATER = sys.argv[3] if len(sys.argv) > 3 else os.path.join(
+    os.path.dirname(os.path.abspath(__file__)), "..", "src", "bin", "Debug", "net48", "VideoScaler-Update.exe")
 
 
 class Handler(BaseHTTPRequestHandler):
@@ -45,6 +52,16 @@ class Handler(BaseHTTPRequestHandler):
         # /checkout/<id>, /api/verify/<id>, /api/order/<id>/..., /test/orders/<id>/...
         order = ORDERS.get(parts[1] if parts[:1] == ["checkout"] and len(parts) > 1 else parts[2] if len(parts) > 2 else "")
 
+        host = "http://%s:%d" % self.server.server_address[:2]
+        if method == "GET" and parts[1:] == ["version.json"]:
+            return self._send(200, {"project": "VideoScaler", "version": VERSION, "baseUrl": host + "/" + parts[0]})
+        if method == "GET" and parts[1:] == ["VideoScaler-Update.exe"] and os.path.isfile(UPDATER):
+            with open(UPDATER, "rb") as updater:
+                data = updater.read()
+            self.send_response(200)
+            self.send_header("Content-Length", str(len(data)))
+            self.end_headers()
+            return self.wfile.write(data)
         if (method, parts) == ("POST", ["api", "trial-copy"]):
             self._json()
             return self._send(200, {"granted": False})
@@ -58,7 +75,6 @@ class Handler(BaseHTTPRequestHandler):
                 "licenseType": request.get("licenseType", ""), "environment": "LIVE",
                 "createdAt": datetime.now(timezone.utc).isoformat(), "serial": request.get("serial", ""),
                 "serialNumber": None}
-            host = "http://%s:%d" % self.server.server_address[:2]
             return self._send(200, {"sessionId": session_id, "sessionUrl": host + "/checkout/" + session_id})
         if method == "GET" and parts[:1] == ["checkout"] and len(parts) == 2 and order:
             return self._send(302, headers={"Location": "videoscaler://payment-success?session_id=" + order["sessionId"]})

@@ -107,6 +107,21 @@ public static class TestEnvironment
         return output;
     }
 
+    /// <summary>Runs xdotool on the test display and returns what it printed (nothing when no window matched).</summary>
+    public static string Xdotool(string arguments)
+    {
+        var psi = new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+        using var p = Process.Start(psi)!;
+        string output = p.StandardOutput.ReadToEnd();
+        p.StandardError.ReadToEnd();
+        p.WaitForExit();
+        return output;
+    }
+
+    /// <summary>The program itself, VideoScaler.exe, run with mono in a process of its own.</summary>
+    public static ProcessStartInfo ProgramProcess() =>
+        new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VideoScaler.exe") + "\"") { UseShellExecute = false };
+
     public static string TodayLog() =>
         File.ReadAllText(Path.Combine(Utilities.appDataPath, DateTime.Today.ToString("yyyy-MM-dd") + ".log"));
 }
@@ -217,6 +232,10 @@ public sealed class StandIn : IDisposable
 
     /// <summary>The web API stand-in on App.config's ApiBaseUrl port.</summary>
     public static StandIn Api() => new StandIn("api_server.py", 5080);
+
+    /// <summary>The update-server stand-in on App.config's UpdateBaseUrl port, announcing the version, with the updater file given or else the built updater stand-in.</summary>
+    public static StandIn Update(string version, string? updater = null) =>
+        new StandIn("api_server.py", 5081, updater == null ? $"\"{version}\"" : $"\"{version}\" \"{updater}\"");
 
     /// <summary>The mail server stand-in on App.config's SmtpPort: each message is saved in the folder.</summary>
     public static StandIn Mail(string folder) => new StandIn("smtp_server.py", 2525, $"\"{folder}\"");

@@ -304,8 +304,7 @@ public class LicensingTests
         string logs = Directory.CreateDirectory(Path.Combine(Utilities.appDataPath, "EventLogs")).FullName;
         File.WriteAllText(Path.Combine(logs, "System.xml"), EventLog(Change("2026-03-01T10:00:00Z", "2026-03-01T10:05:00Z"),
                                                                       Change("2026-03-02T09:00:00Z", "2026-01-15T09:00:00Z")));
-        var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VideoScaler.exe") + "\"")
-        { UseShellExecute = false };
+        var psi = TestEnvironment.ProgramProcess();
         psi.EnvironmentVariables["VIDEOSCALER_EVENTLOG_DIR"] = logs;
         using var program = Process.Start(psi)!;
         bool warned = false;
@@ -315,11 +314,11 @@ public class LicensingTests
             var clock = Stopwatch.StartNew();
             while (!program.HasExited && clock.Elapsed.TotalSeconds < 60)
             {
-                string window = Xdotool("search --name \"System Date Change Detected\"").Split('\n')[0];
+                string window = TestEnvironment.Xdotool("search --name \"System Date Change Detected\"").Split('\n')[0];
                 if (window != "")
                 {
                     warned = true;
-                    Xdotool($"windowfocus {window} key Return");
+                    TestEnvironment.Xdotool($"windowfocus {window} key Return");
                 }
                 program.WaitForExit(500);
             }
@@ -472,14 +471,4 @@ public class LicensingTests
     /// <summary>A system time change (Kernel-General event 1), or another event with the same data.</summary>
     private static (string, string, string, int) Change(string oldTime, string newTime,
         string provider = "Microsoft-Windows-Kernel-General", int id = 1) => (oldTime, newTime, provider, id);
-
-    private static string Xdotool(string arguments)
-    {
-        var psi = new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-        using var p = Process.Start(psi)!;
-        string output = p.StandardOutput.ReadToEnd();
-        p.StandardError.ReadToEnd();
-        p.WaitForExit();
-        return output;
-    }
 }

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Reflection;
 using VideoScaler;
 
@@ -37,5 +38,50 @@ public class StartTests
         string log = TestEnvironment.TodayLog();
         Assert.Contains("Trial registration denied", log);
         Assert.Contains("Application End", log);
+    }
+
+    [Fact]
+    public void NewerVersionAnnounced_ShowsTheUpdaterWindow_DownloadsAndStartsTheUpdater_AndTheProgramEnds()
+    {
+        TestEnvironment.Reset();
+        using var update = StandIn.Update("2.3.0.0");
+        string standInLog = Path.Combine(Utilities.appDataPath, "stand-ins.log");
+        var psi = TestEnvironment.ProgramProcess();
+        psi.EnvironmentVariables["VIDEOSCALER_STANDIN_LOG"] = standInLog;
+        using var program = Process.Start(psi)!;
+        bool shown = false;
+        var clock = Stopwatch.StartNew();
+        while (!program.HasExited && clock.Elapsed.TotalSeconds < 60)
+            shown |= TestEnvironment.Xdotool("search --name \"Updating VideoScaler\"") != "";
+        bool ended = program.HasExited;
+        if (!ended) program.Kill();
+
+        Assert.True(shown, "the updater window was not shown");
+        Assert.True(ended, "the program did not end");
+        Assert.True(File.Exists(Path.Combine(Utilities.appDataPath, "VideoScaler-Update.exe")));
+        // The updater is a process of its own, and may still be starting.
+        Assert.True(SpinWait.SpinUntil(() => File.Exists(standInLog), 30000), "the updater was not started");
+        Assert.StartsWith("VideoScaler-Update started", File.ReadAllText(standInLog));
+        Assert.Contains("Starting updater for VideoScaler", TestEnvironment.TodayLog());
+    }
+
+    /// <summary>The start goes on (false) when version.json has no version or the updater cannot be downloaded.</summary>
+    [Fact]
+    public void UpdateCheck_RefusesAVersionJsonWithoutVersion_AndAnUpdaterThatCannotBeDownloaded()
+    {
+        TestEnvironment.Reset();
+        var check = typeof(ResizerForm).Assembly.GetType("VideoScaler.UpdateStartup")!.GetMethod("CheckAndHandleUpdates")!;
+        // Here the current version is the test host's (18.x), so the newer one is 99.
+        foreach (var (version, updater, refusal) in new[] {
+                     ("", "", "Update check failed: invalid version.json."),
+                     ("99.0.0.0", "/no/such/updater.exe", "Updater download failed") })
+        {
+            using var update = StandIn.Update(version, updater);
+            bool shouldExit = true;
+            Ui.Run(async () => shouldExit = await (Task<bool>)check.Invoke(null, null)!);
+            Assert.False(shouldExit);
+            Assert.Contains(refusal, TestEnvironment.TodayLog());
+        }
+        Assert.False(File.Exists(Path.Combine(Utilities.appDataPath, "VideoScaler-Update.exe")));
     }
 }
