@@ -734,6 +734,7 @@ namespace VideoScaler
             LogThis.Debug("Entering ButtonCopy_Click");
             try
             {
+                videoList.EndEdit(); // commit the last tick, which the grid still holds as an edit
                 buttonBack.Enabled = false;
                 buttonCopy.Enabled = false;
                 cbCopyMode.Enabled = false;
@@ -780,7 +781,9 @@ namespace VideoScaler
         private void ButtonResize_Click(object? sender, System.EventArgs e)
         {
             LogThis.Debug("Entering ButtonResize_Click");
+            videoList.EndEdit(); // commit the last tick, which the grid still holds as an edit
             Utilities.videosResized = false;
+            Utilities.videosReplaced = false; // a new batch's scaled videos are not replaced yet
 
             // Enforce trial operation limit.
             int checkedCount = Utilities.VideoFiles.Count(video => video.Checked);

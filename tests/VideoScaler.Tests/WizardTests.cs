@@ -69,6 +69,16 @@ public class WizardTests
         button.PerformClick();
     }
 
+    /// <summary>Clicks the tick box of a row of the grid with the mouse.</summary>
+    private static void Click(DataGridView grid, int row)
+    {
+        Rectangle cell = grid.GetCellDisplayRectangle(grid.Columns["Checked"].Index, row, false);
+        var at = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+        grid.Call("OnMouseDown", at);
+        grid.Call("OnMouseUp", at);
+        grid.Call("OnMouseClick", at);
+    }
+
     /// <summary>The wizard step whose box is active (1 to 3).</summary>
     private static int ActiveStep(ResizerForm form) =>
         form.tblButtons1.BorderStyle == BorderStyle.Fixed3D ? 1 :
@@ -235,8 +245,11 @@ public class WizardTests
         RunWizard(async form =>
         {
             await Find(form);
-            string[] chosen = Names(Utilities.VideoFiles.Where(v => v.Checked));
-            Assert.Equal(2, chosen.Length);
+            // The user unticks the videos that Find chose, then ticks rows 1 and 2, in the grid: Move
+            // reads the last tick too, which the grid still holds as an edit.
+            foreach (int row in Enumerable.Range(0, 3).Where(i => Utilities.VideoFiles[i].Checked).Concat(new[] { 0, 1 }).ToList())
+                Click(form.videoList, row);
+            string[] chosen = Names(Utilities.VideoFiles.Take(2));
 
             // Move (the default mode).
             Assert.False(form.cbCopyMode.Checked);
@@ -561,6 +574,7 @@ public class WizardTests
             Assert.Contains("Exited the application gracefully.", TestEnvironment.TodayLog());
         });
 
+        File.Copy(Path.Combine(source, "a.mkv"), Path.Combine(source, "b.mkv"));
         RunWizard(async form =>
         {
             await FindAndMove(form);
@@ -574,7 +588,15 @@ public class WizardTests
             Assert.False(form.IsDisposed);
             Assert.Equal("Scaled videos need to be replaced before exiting.", Msg(form));
             Assert.True(IsRed(form));
-            Assert.Equal(new[] { "a.mkv" }, Files(toConvert));
+            Assert.Single(Files(toConvert));
+
+            // The same after the next batch's scale, once the first batch was replaced.
+            await RunWorkers(form.buttonReplace);
+            await RunWorkers(form.buttonCopy);
+            await RunWorkers(form.buttonResize);
+            form.Close();
+            Assert.False(form.IsDisposed);
+            Assert.Equal("Scaled videos need to be replaced before exiting.", Msg(form));
         });
     }
 }
