@@ -78,7 +78,7 @@ namespace VideoScaler
             // 
             // lblUserName
             // 
-            this.lblUserName.AutoSize = true;
+            this.lblUserName.AutoSize = false;
             this.lblUserName.BackColor = System.Drawing.Color.White;
             this.lblUserName.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.lblUserName.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -93,7 +93,7 @@ namespace VideoScaler
             // 
             // lblEmail
             // 
-            this.lblEmail.AutoSize = true;
+            this.lblEmail.AutoSize = false;
             this.lblEmail.BackColor = System.Drawing.Color.White;
             this.lblEmail.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.lblEmail.Dock = System.Windows.Forms.DockStyle.Fill;

@@ -220,6 +220,7 @@ namespace VideoScaler
 
                 // success path
                 Utilities.videosReplaced = true;
+                Utilities.PlaySound(Utilities.soundEnabled, "Replace");
                 // Both folders are emptied only after every row succeeded; emptying them earlier
                 // would lose converted files that were not yet moved.
                 EmptyFolder(Utilities.toConvertFolder!);

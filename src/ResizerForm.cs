@@ -902,12 +902,15 @@ namespace VideoScaler
             }
         }
 
-        private void RestoreWindow_Click(object? sender, EventArgs e)
+        private async void RestoreWindow_Click(object? sender, EventArgs e)
         {
             LogThis.Debug("Entering RestoreWindow_Click");
-            // Restore the form
-            Show();
+            // Restore the form: Normal first, then Show once the window manager has restored it
+            // (Mono reads the state from the window manager; Show on a window still reported
+            // Minimized minimizes it again, and Resize hides it).
             WindowState = FormWindowState.Normal;
+            await Task.Delay(100);
+            Show();
             // Reset the icon back to the Application.
             notifyIcon.Visible = false;
             notifyIcon.Icon = Icon;
@@ -1420,10 +1423,11 @@ namespace VideoScaler
             f.ShowDialog(this);
         }
 
-        private void Restore_Form()
+        private async void Restore_Form()
         {
+            WindowState = FormWindowState.Normal; // then Show, as RestoreWindow_Click does
+            await Task.Delay(100);
             Show();
-            WindowState = FormWindowState.Normal;
             notifyIcon.Icon = Icon;
             notifyIcon.Visible = false;
             Refresh();

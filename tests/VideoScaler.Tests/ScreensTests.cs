@@ -434,6 +434,15 @@ public class ScreensTests
             Assert.Equal("pat@example.com", about.Field<Label>("lblEmail").Text);
             Assert.Equal("Pat Buyer", about.Field<Label>("lblUserName").Text);
             Assert.Equal($"{Cryptography.Get_LicenseData()![0]}  (License expires in: 365 days)", about.Field<Label>("lblLicenseKey").Text);
+            // Mono draws no text that does not fit its label: the e-mail and name are seen, black
+            // on white inside their borders.
+            foreach (Label label in new[] { about.Field<Label>("lblEmail"), about.Field<Label>("lblUserName") })
+            {
+                using var picture = new Bitmap(label.Width, label.Height);
+                label.DrawToBitmap(picture, new Rectangle(Point.Empty, label.Size));
+                Assert.True(Enumerable.Range(2, label.Width - 4).Any(x => Enumerable.Range(2, label.Height - 4)
+                    .Any(y => picture.GetPixel(x, y).GetBrightness() < 0.5f)), label.Name + " shows no text");
+            }
             about.Close();
         }));
     }
@@ -489,21 +498,76 @@ public class ScreensTests
         Assert.Contains("filename=attached.log", message);
     }
 
-    [Fact]
-    public void Sounds_ToggleWithTheirMessage_AndPlayWhenAVideoIsFound()
+    /// <summary>Noise, so that the scaled video is over 1 MB: Resize takes a 0 MB output for a failure.</summary>
+    private static void NoisyVideo(string name)
     {
-        RunLicensed(async main =>
+        Directory.CreateDirectory(Utilities.sourceFolder);
+        TestEnvironment.Run("ffmpeg", "-loglevel error -y -f lavfi -i nullsrc=s=320x180:d=1:r=25,geq=random(1)*255:128:128 " +
+            $"-f lavfi -i sine=duration=1 -shortest \"{Path.Combine(Utilities.sourceFolder, name)}\"");
+    }
+
+    /// <summary>Moves the found videos and scales them (Steps 2 and 3).</summary>
+    private static async Task MoveAndScale(ResizerForm main)
+    {
+        main.buttonCopy.PerformClick();
+        await Ui.Until(() => main.buttonResize.Enabled, what: "the move");
+        main.buttonResize.PerformClick();
+        await Ui.Until(() => main.buttonReplace.Enabled, what: "the scaling");
+    }
+
+    /// <summary>
+    /// The program's resources (Properties.Resources) noting each sound read: PlaySound reads a
+    /// sound, the only streams there, just to play it.
+    /// </summary>
+    private sealed class SoundLog : System.Resources.ResourceManager
+    {
+        public readonly List<string> Played = new();
+
+        public SoundLog() : base("VideoScaler.Properties.Resources", typeof(ResizerForm).Assembly) { }
+
+        protected override System.Resources.ResourceSet InternalGetResourceSet(System.Globalization.CultureInfo culture, bool createIfNotExists, bool tryParents) =>
+            base.InternalGetResourceSet(culture, createIfNotExists, tryParents) is { } set ? new Noting(set, Played) : null!;
+
+        private sealed class Noting(System.Resources.ResourceSet set, List<string> played) : System.Resources.ResourceSet
         {
-            var sound = main.Field<ToolStripButton>("buttonSound");
-            Click(sound);
-            Assert.True(Utilities.soundEnabled);
-            Assert.Equal("Sounds are ON", Status(main));
-            Videos("alpha.mkv");
-            await Find(main, 1);
-            Click(sound);
-            Assert.False(Utilities.soundEnabled);
-            Assert.Equal("Sounds are OFF", Status(main));
-        }, s => s.MaxFileSize = 0);
+            public override object GetObject(string name, bool ignoreCase)
+            {
+                object value = set.GetObject(name, ignoreCase);
+                if (value is Stream) played.Add(name);
+                return value;
+            }
+        }
+    }
+
+    [Fact]
+    public void Sounds_ToggleWithTheirMessage_AndPlayAfterEachStep()
+    {
+        Type resources = typeof(ResizerForm).Assembly.GetType("VideoScaler.Properties.Resources")!;
+        var sounds = new SoundLog();
+        TestEnvironment.SetStatic(resources, "resourceMan", sounds);
+        try
+        {
+            RunLicensed(async main =>
+            {
+                var sound = main.Field<ToolStripButton>("buttonSound");
+                Click(sound);
+                Assert.True(Utilities.soundEnabled);
+                Assert.Equal("Sounds are ON", Status(main));
+                NoisyVideo("alpha.mkv");
+                await Find(main, 1);
+                await MoveAndScale(main);
+                main.buttonReplace.PerformClick();
+                await Ui.Until(() => Utilities.videosReplaced, what: "the replacement");
+                Assert.Equal(new[] { "blip", "thunk", "pluck", "crowd" }, sounds.Played);
+                Click(sound);
+                Assert.False(Utilities.soundEnabled);
+                Assert.Equal("Sounds are OFF", Status(main));
+            }, s => s.MaxFileSize = 0);
+        }
+        finally
+        {
+            TestEnvironment.SetStatic(resources, "resourceMan", null!);
+        }
     }
 
     [Fact]
@@ -511,15 +575,9 @@ public class ScreensTests
     {
         RunLicensed(async main =>
         {
-            // Noise, so that the scaled video is over 1 MB: Resize takes a 0 MB output for a failure.
-            Directory.CreateDirectory(Utilities.sourceFolder);
-            TestEnvironment.Run("ffmpeg", "-loglevel error -y -f lavfi -i nullsrc=s=320x180:d=1:r=25,geq=random(1)*255:128:128 " +
-                $"-f lavfi -i sine=duration=1 -shortest \"{Path.Combine(Utilities.sourceFolder, "alpha.mkv")}\"");
+            NoisyVideo("alpha.mkv");
             await Find(main, 1);
-            main.buttonCopy.PerformClick();
-            await Ui.Until(() => main.buttonResize.Enabled, what: "the move");
-            main.buttonResize.PerformClick();
-            await Ui.Until(() => main.buttonReplace.Enabled, what: "the scaling");
+            await MoveAndScale(main);
             VideoFile video = Utilities.VideoFiles[0];
             Assert.StartsWith("Converted in:", video.Status);
             Assert.Contains($"Toast: Video Scaling completed | alpha.mkv | Original Size: {video.OriginalSize} -> New Size: {video.FinalSize}", TestEnvironment.TodayLog());
@@ -529,7 +587,7 @@ public class ScreensTests
     }
 
     [Fact]
-    public void Minimizing_HidesTheWindowToTheTrayIcon()
+    public void Minimizing_HidesTheWindowToTheTrayIcon_AndItsClickRestoresIt()
     {
         string ready = Path.Combine(Path.GetDirectoryName(Utilities.appDataPath)!, "wm-ready");
         File.Delete(ready);
@@ -544,8 +602,12 @@ public class ScreensTests
                 Assert.False(icon.Visible);
                 main.WindowState = FormWindowState.Minimized;
                 await Ui.Until(() => !main.Visible && icon.Visible, what: "the tray icon");
-                // Clicking the icon (RestoreWindow_Click) is not tested: under Mono, Show() on the
-                // minimized window raises Resize while it is still Minimized, so it hides again.
+
+                // A click on the icon brings the window back, and it stays, whole; the icon goes.
+                icon.Call("OnClick", EventArgs.Empty);
+                await Task.Delay(1000);
+                Assert.True(main.Visible && main.WindowState == FormWindowState.Normal && !icon.Visible, $"shown: {main.Visible}, {main.WindowState}");
+                Assert.True(main.Field<ToolStripButton>("btnSettings").Visible);
             });
         }
         finally
