@@ -283,7 +283,7 @@ namespace VideoScaler
         private void ToastNotificationManagerCompat_OnActivated(ToastNotificationActivatedEventArgsCompat e)
         {
             if (InvokeRequired)
-                BeginInvoke(new Action(Restore_Form));
+                BeginInvoke(new Func<Task>(Restore_Form));
         }
 
         private void Get_Screen_Resolution()
@@ -905,16 +905,7 @@ namespace VideoScaler
         private async void RestoreWindow_Click(object? sender, EventArgs e)
         {
             LogThis.Debug("Entering RestoreWindow_Click");
-            // Restore the form: Normal first, then Show once the window manager has restored it
-            // (Mono reads the state from the window manager; Show on a window still reported
-            // Minimized minimizes it again, and Resize hides it).
-            WindowState = FormWindowState.Normal;
-            await Task.Delay(100);
-            Show();
-            // Reset the icon back to the Application.
-            notifyIcon.Visible = false;
-            notifyIcon.Icon = Icon;
-            Refresh();
+            await Restore_Form();
             LogThis.Info("Form has been refreshed.");
             LogThis.Info("Application form has been restored from task bar.");
         }
@@ -1423,11 +1414,15 @@ namespace VideoScaler
             f.ShowDialog(this);
         }
 
-        private async void Restore_Form()
+        private async Task Restore_Form()
         {
-            WindowState = FormWindowState.Normal; // then Show, as RestoreWindow_Click does
+            // Normal first, then Show once the window manager has restored the window (Mono reads
+            // the state from the window manager; Show on a window still reported Minimized
+            // minimizes it again, and Resize hides it).
+            WindowState = FormWindowState.Normal;
             await Task.Delay(100);
             Show();
+            // Reset the icon back to the Application.
             notifyIcon.Icon = Icon;
             notifyIcon.Visible = false;
             Refresh();

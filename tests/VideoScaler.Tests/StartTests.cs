@@ -52,7 +52,10 @@ public class StartTests
         bool shown = false;
         var clock = Stopwatch.StartNew();
         while (!program.HasExited && clock.Elapsed.TotalSeconds < 60)
+        {
             shown |= TestEnvironment.Xdotool("search --name \"Updating VideoScaler\"") != "";
+            program.WaitForExit(100);
+        }
         bool ended = program.HasExited;
         if (!ended) program.Kill();
 
