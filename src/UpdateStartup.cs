@@ -63,7 +63,7 @@ namespace VideoScaler
 
             if (update is null ||
                 string.IsNullOrWhiteSpace(update.Project) ||
-                string.IsNullOrWhiteSpace(update.Version) ||
+                !Version.TryParse(update.Version, out Version latest) ||
                 string.IsNullOrWhiteSpace(update.BaseUrl))
             {
                 LogThis.Warn("Update check failed: invalid version.json.");
@@ -72,7 +72,6 @@ namespace VideoScaler
 
             /* ---------- check version ---------- */
             var current = new Version(currentVersion);
-            var latest  = new Version(update.Version);
             LogThis.Debug($"Current Version: {current}");
             LogThis.Debug($"Latest Version: {latest}");
 
@@ -91,6 +90,14 @@ namespace VideoScaler
                 return false;
             }
             string updaterUrl = update.BaseUrl + "/" + Uri.EscapeDataString(updaterName);
+            // The updater is run once downloaded, so it comes only from the update server that
+            // answered, never from another address that version.json names.
+            if (!Uri.TryCreate(updaterUrl, UriKind.Absolute, out Uri updaterUri) ||
+                updaterUri.GetLeftPart(UriPartial.Authority) != new Uri(versionUrl).GetLeftPart(UriPartial.Authority))
+            {
+                LogThis.Warn("Update check failed: the updater is not on the update server.");
+                return false;
+            }
 
             using (var form = new StartupUpdaterForm())
             {
@@ -122,10 +129,8 @@ namespace VideoScaler
                 }
 
                 /* ---------- hand off to updater ---------- */
-                StartUpdate(updaterName, update.Project, licenseKey);
-
+                return StartUpdate(updaterName, update.Project, licenseKey);
             }
-            return true;
         }
 
         private static async Task<bool> EnsureUpdater(
@@ -165,7 +170,7 @@ namespace VideoScaler
             return true;
         }
 
-        private static void StartUpdate(string updaterName,
+        private static bool StartUpdate(string updaterName,
                                 string product,
 				string licenseKey)
         {
@@ -175,7 +180,7 @@ namespace VideoScaler
                 if (!File.Exists(fullPath))
                 {
                     LogThis.Warn("Updater not found: " + fullPath);
-                    return;
+                    return false;
                 }
 
                 var psi = new ProcessStartInfo
@@ -198,10 +203,12 @@ namespace VideoScaler
                       $"License key supplied: {!string.IsNullOrWhiteSpace(licenseKey)}");
 
                 Process.Start(psi);
+                return true;
             }
             catch (Exception ex)
             {
                 LogThis.Warn("Update failed to start:\n" + ex.Message);
+                return false;
             }
         }
     }

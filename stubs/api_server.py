@@ -11,10 +11,12 @@ tests only:     POST /test/orders/<id>/paid          {"name", "email"[, "license
                                                      ("success"), for the licence type given, else the one ordered
                 GET  /test/orders/<id>               the whole order, serial included
 update server:  GET  /<app>/version.json              project "VideoScaler", the announced version, baseUrl /<app>
+                                                     (or the base address given)
                 GET  /<app>/VideoScaler-Update.exe   the updater stand-in (stubs/updater), when it is built
 Every /api request must carry the x-api-key header of App.config. Unknown orders get 404.
-Usage: api_server.py [port [announced version [updater]]] (defaults: 5080, 2.2.0.0, the built updater
-stand-in); start.sh runs it a second time as the update server, on App.config's UpdateBaseUrl port.
+Usage: api_server.py [port [announced version [updater [base address]]]] (defaults: 5080, 2.2.0.0, the
+built updater stand-in, this server; an empty argument takes the default); start.sh runs it a second time
+as the update server, on App.config's UpdateBaseUrl port.
 """
 import json
 import os
@@ -26,8 +28,9 @@ from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 API_KEY = "local-stand-in-key"
 ORDERS = {}
 VERSION = sys.argv[2] if len(sys.argv) > 2 else "2.2.0.0"
-UPDATER = sys.argv[3] if len(sys.argv) > 3 else os.path.join(
+UPDATER = sys.argv[3] if len(sys.argv) > 3 and sys.argv[3] else os.path.join(
     os.path.dirname(os.path.abspath(__file__)), "..", "src", "bin", "Debug", "net48", "VideoScaler-Update.exe")
+BASE_URL = sys.argv[4] if len(sys.argv) > 4 else ""
 
 
 class Handler(BaseHTTPRequestHandler):
@@ -54,7 +57,7 @@ class Handler(BaseHTTPRequestHandler):
 
         host = "http://%s:%d" % self.server.server_address[:2]
         if method == "GET" and parts[1:] == ["version.json"]:
-            return self._send(200, {"project": "VideoScaler", "version": VERSION, "baseUrl": host + "/" + parts[0]})
+            return self._send(200, {"project": "VideoScaler", "version": VERSION, "baseUrl": BASE_URL or host + "/" + parts[0]})
         if method == "GET" and parts[1:] == ["VideoScaler-Update.exe"] and os.path.isfile(UPDATER):
             with open(UPDATER, "rb") as updater:
                 data = updater.read()

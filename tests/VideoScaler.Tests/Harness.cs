@@ -233,9 +233,9 @@ public sealed class StandIn : IDisposable
     /// <summary>The web API stand-in on App.config's ApiBaseUrl port.</summary>
     public static StandIn Api() => new StandIn("api_server.py", 5080);
 
-    /// <summary>The update-server stand-in on App.config's UpdateBaseUrl port, announcing the version, with the updater file given or else the built updater stand-in.</summary>
-    public static StandIn Update(string version, string? updater = null) =>
-        new StandIn("api_server.py", 5081, updater == null ? $"\"{version}\"" : $"\"{version}\" \"{updater}\"");
+    /// <summary>The update-server stand-in on App.config's UpdateBaseUrl port, announcing the version, with the updater file given or else the built updater stand-in, and the updater's base address given or else its own.</summary>
+    public static StandIn Update(string version, string? updater = null, string? baseUrl = null) =>
+        new StandIn("api_server.py", 5081, $"\"{version}\" \"{updater}\" \"{baseUrl}\"");
 
     /// <summary>The mail server stand-in on App.config's SmtpPort: each message is saved in the folder.</summary>
     public static StandIn Mail(string folder) => new StandIn("smtp_server.py", 2525, $"\"{folder}\"");

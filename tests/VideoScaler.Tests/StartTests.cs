@@ -68,18 +68,23 @@ public class StartTests
         Assert.Contains("Starting updater for VideoScaler", TestEnvironment.TodayLog());
     }
 
-    /// <summary>The start goes on (false) when version.json has no version or the updater cannot be downloaded.</summary>
+    /// <summary>
+    /// The start goes on (false) when version.json has no version, the updater cannot be downloaded,
+    /// or version.json names an updater on another server (the API stand-in serves one too).
+    /// </summary>
     [Fact]
-    public void UpdateCheck_RefusesAVersionJsonWithoutVersion_AndAnUpdaterThatCannotBeDownloaded()
+    public void UpdateCheck_RefusesAVersionJsonWithoutVersion_AnUpdaterThatCannotBeDownloaded_OrOneOnAnotherServer()
     {
         TestEnvironment.Reset();
         var check = typeof(ResizerForm).Assembly.GetType("VideoScaler.UpdateStartup")!.GetMethod("CheckAndHandleUpdates")!;
+        using var api = StandIn.Api();
         // Here the current version is the test host's (18.x), so the newer one is 99.
-        foreach (var (version, updater, refusal) in new[] {
-                     ("", "", "Update check failed: invalid version.json."),
-                     ("99.0.0.0", "/no/such/updater.exe", "Updater download failed") })
+        foreach (var (version, updater, baseUrl, refusal) in new[] {
+                     ("", "", "", "Update check failed: invalid version.json."),
+                     ("99.0.0.0", "/no/such/updater.exe", "", "Updater download failed"),
+                     ("99.0.0.0", "", Checkout.Server + "VideoScaler", "Update check failed: the updater is not on the update server.") })
         {
-            using var update = StandIn.Update(version, updater);
+            using var update = StandIn.Update(version, updater, baseUrl);
             bool shouldExit = true;
             Ui.Run(async () => shouldExit = await (Task<bool>)check.Invoke(null, null)!);
             Assert.False(shouldExit);
