@@ -111,6 +111,7 @@ namespace VideoScaler
 
         protected override void OnShown(EventArgs e)
         {
+            base.OnShown(e);
             ChildFormSizing.SizeChildForm(this, ChildFormSizing.ChildFormType.Register);
 
             LogThis.Debug(
@@ -200,19 +201,19 @@ namespace VideoScaler
         }
 
         /// <summary>
-        /// canExit is set false after Create_Session returns, which happens at its first await, so
-        /// its failure paths that set canExit true run later and are not overwritten.
+        /// Start is hidden and closing blocked before Create_Session runs, so a second click cannot
+        /// start another checkout; its failure paths set canExit true again.
         /// </summary>
         private void btnStart_Click(object sender, EventArgs e)
         {
             Display_Msg("");
             Utilities.licensedUser = false;
 
-            Create_Session();
-
             lblStart.Visible = false;
             btnStart.Visible = false;
             canExit = false;
+
+            Create_Session();
         }
 
         private void CloseForm_Click(object sender, EventArgs e)
@@ -257,38 +258,50 @@ namespace VideoScaler
             var json = JsonSerializer.Serialize(payload);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
 
-            var response = await ApiClient.Instance.PostAsync("create-checkout-session", content);
-
-            if (!response.IsSuccessStatusCode)
+            // A network error or a response body that is not JSON ends the checkout as a refused
+            // one does, instead of escaping this async void method.
+            try
             {
-                string error = await response.Content.ReadAsStringAsync();
+                var response = await ApiClient.Instance.PostAsync("create-checkout-session", content);
 
-                LogThis.Error(
-                    $"Failed to start checkout. " +
-                    $"HTTP {(int)response.StatusCode} ({response.StatusCode}). " +
-                    $"Response: {error}");
+                if (!response.IsSuccessStatusCode)
+                {
+                    string error = await response.Content.ReadAsStringAsync();
 
+                    LogThis.Error(
+                        $"Failed to start checkout. " +
+                        $"HTTP {(int)response.StatusCode} ({response.StatusCode}). " +
+                        $"Response: {error}");
+
+                    Display_Msg("Unable to start checkout. Please try again later.", "Red");
+                    canExit = true;
+                    return;
+                }
+
+                string result = await response.Content.ReadAsStringAsync();
+                Console.WriteLine($"Status: {response.StatusCode}");
+                Console.WriteLine(result);
+                // Property names are matched case-insensitively because CheckoutResponse has no
+                // JsonPropertyName attributes.
+                var checkout = JsonSerializer.Deserialize<CheckoutResponse>(result,new JsonSerializerOptions{PropertyNameCaseInsensitive = true});
+                if (checkout == null || string.IsNullOrWhiteSpace(checkout.SessionUrl))
+                {
+                    LogThis.Error("Checkout response is invalid or the session URL is missing.");
+                    Display_Msg("Unable to start checkout. Please try again later.", "Red");
+                    canExit = true;
+                    return;
+                }
+                sessionId = checkout.SessionId;
+
+                OpenUrl(checkout.SessionUrl);
+            }
+            catch (Exception ex)
+            {
+                LogThis.Error("Failed to start checkout.", ex);
                 Display_Msg("Unable to start checkout. Please try again later.", "Red");
                 canExit = true;
                 return;
             }
-
-            string result = await response.Content.ReadAsStringAsync();
-            Console.WriteLine($"Status: {response.StatusCode}");
-            Console.WriteLine(result);
-            // Property names are matched case-insensitively because CheckoutResponse has no
-            // JsonPropertyName attributes.
-            var checkout = JsonSerializer.Deserialize<CheckoutResponse>(result,new JsonSerializerOptions{PropertyNameCaseInsensitive = true});
-            if (checkout == null || string.IsNullOrWhiteSpace(checkout.SessionUrl))
-            {
-                LogThis.Error("Checkout response is invalid or the session URL is missing.");
-                Display_Msg("Unable to start checkout. Please try again later.", "Red");
-                canExit = true;
-                return;
-            }
-            sessionId = checkout.SessionId;
-
-            OpenUrl(checkout.SessionUrl);
 
             Display_Msg("Navigating to Stripe's Payment System.");
             await Task.Delay(2000);

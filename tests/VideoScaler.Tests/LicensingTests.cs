@@ -214,6 +214,42 @@ public class LicensingTests
     }
 
     [Fact]
+    public void Buying_CheckoutAnsweredWithAPageThatIsNotJson_SaysSo_AndTheWindowCloses()
+    {
+        TestEnvironment.Reset();
+        // In the API stand-in's place: a server that passes the health check, then answers the
+        // checkout request with an error page.
+        using var server = new HttpListener { Prefixes = { Checkout.Server } };
+        server.Start();
+        _ = Task.Run(() =>
+        {
+            while (server.IsListening)
+            {
+                HttpListenerContext call = server.GetContext();
+                byte[] body = System.Text.Encoding.UTF8.GetBytes(call.Request.Url.AbsolutePath.EndsWith("/health")
+                    ? "{\"status\": \"ok\", \"stripe\": {\"configured\": true, \"mode\": \"LIVE\"}}"
+                    : "<html><body>Service Unavailable</body></html>");
+                call.Response.OutputStream.Write(body, 0, body.Length);
+                call.Response.Close();
+            }
+        });
+        bool closed = false;
+
+        Ui.Run(async () =>
+        {
+            var form = new RegisterForm(25.00m, "Year 1");
+            form.Show();
+            await Checkout.Start(form, "Unable to start checkout. Please try again later.");
+            form.Close();
+            closed = form.IsDisposed;
+        });
+
+        Assert.True(closed);
+        Assert.False(Utilities.licensedUser);
+        Assert.Contains("Failed to start checkout.", TestEnvironment.TodayLog());
+    }
+
+    [Fact]
     public void FirstStart_WithTheLicenceServerDown_SaysSo_AndTheProgramEnds()
     {
         TestEnvironment.Reset();
