@@ -70,6 +70,7 @@ namespace VideoScaler
             trackVideo.AutoSize = false;
             trackVideo.Dock = DockStyle.Fill;
             trackVideo.Location = new Point(3, 338);
+            trackVideo.Maximum = 1000;
             trackVideo.Name = "trackVideo";
             trackVideo.Size = new Size(687, 20);
             trackVideo.TabIndex = 3;

@@ -67,7 +67,8 @@ namespace VideoScaler
             }
 
             Text = Utilities.FileName_FromOldPath(Utilities.videoPath);
-            _mediaPlayer.Play(new Media(_libVLC, Utilities.videoPath));
+            using var media = new Media(_libVLC, Utilities.videoPath); // the player keeps its own reference
+            _mediaPlayer.Play(media);
             _mediaPlayer.Mute = false;
         }
 

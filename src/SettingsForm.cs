@@ -24,6 +24,7 @@ namespace VideoScaler
         /// </summary>
         protected override void OnShown(EventArgs e)
         {
+            base.OnShown(e);
             // Size the window after everything is set
             ChildFormSizing.SizeChildForm(this, ChildFormSizing.ChildFormType.Settings);
             LogThis.Debug($"FORM AFTER SIZING: {GetType().Name}, " +
@@ -450,7 +451,7 @@ namespace VideoScaler
 
         #endregion
         #region "windows 11"
-        private const int DWMWA_BORDER_COLOR = 35;
+        private const int DWMWA_BORDER_COLOR = 34;
 
         [DllImport("dwmapi.dll", EntryPoint = "DwmSetWindowAttribute")]
         public static extern int DwmSetWindowAttribute(IntPtr hwnd, int attr, ref int attrValue, int attrSize);

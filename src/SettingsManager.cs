@@ -57,7 +57,7 @@ namespace VideoScaler
                 }
                 
                 var serializer = new XmlSerializer(typeof(AppSettings));
-                using (var fs = new FileStream(_settingsPath, FileMode.Open))
+                using (var fs = new FileStream(_settingsPath, FileMode.Open, FileAccess.Read))
                 {
                     // Settings is replaced only if deserialization completes; a parse error
                     // reaches the catch before this assignment.

@@ -151,7 +151,9 @@ public class ScreensTests
         }, s => s.MaxFileSize = 0);
 
         var saved = new SettingsManager(Utilities.settingsPath);
-        Assert.True(saved.Load());
+        // Loaded while another program has the file open for reading.
+        using (new FileStream(Utilities.settingsPath, FileMode.Open, FileAccess.Read, FileShare.Read))
+            Assert.True(saved.Load());
         AppSettings a = saved.Settings;
         Assert.Equal(("Fast 480p30", 720, 480, 160, 20.5, 2, 2, "*.mkv", "Debug", true, 1),
             (a.PresetName, a.Width, a.Height, a.AudioBitrate, a.Quality, a.BatchSize, a.Threads, a.FileExtensions, a.LogLevel, a.EnableNotifications, a.MaxFileSize));
@@ -357,6 +359,13 @@ public class ScreensTests
             await Ui.Until(() => mediaPlayer.VoutCount == 1 && slider.Value > 0, what: "the video and its slider");
             // The video is drawn in the player window's own VideoView.
             Assert.Equal((uint)player.Field<Control>("videoViewer").Handle.ToInt64(), mediaPlayer.XWindow);
+            // The slider dragged to 37 % of its track and released there: the video goes to 37 %.
+            mediaPlayer.SetPause(true);
+            var drag = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+            player.Call("trackVideo_MouseDown", slider, drag);
+            slider.Value = slider.Maximum * 37 / 100;
+            player.Call("trackVideo_MouseUp", slider, drag);
+            await Ui.Until(() => Math.Abs(mediaPlayer.Time - mediaPlayer.Length * 37 / 100) < mediaPlayer.Length / 50, 10, "the seek");
             player.Close();
 
             string beta = Path.Combine(Utilities.sourceFolder, "beta.mkv"), betaCopy = Path.Combine(Utilities.toConvertFolder, "beta.mkv");
