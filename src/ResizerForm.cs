@@ -1049,7 +1049,7 @@ namespace VideoScaler
                     string folder = Utilities.VideoFiles[rightClickIndex].FullPath;
 
                     string sourceFolderFilename = Path.Combine(Utilities.toConvertFolder, filename);
-                    string convertedFolderFilename = Path.Combine(Utilities.convertedFolder, filename);
+                    string convertedFolderFilename = Path.Combine(Utilities.convertedFolder, Path.GetFileNameWithoutExtension(filename) + Utilities.fileExtension);
 
                     if (File.Exists(folder) || File.Exists(sourceFolderFilename) || File.Exists(convertedFolderFilename))
                         playVideo.Enabled = true;
@@ -1192,7 +1192,7 @@ namespace VideoScaler
 
                 var orderedTransactions = Utilities.historyData.OrderByDescending(x => x.conversionDate);
 
-                StreamWriter sw = File.CreateText(tempReport);
+                using StreamWriter sw = File.CreateText(tempReport);
 
                 sw.WriteLine("Scaling History as of " + DateTime.Now.ToString("dd-MMM-yyyy"));
                 sw.WriteLine("");
