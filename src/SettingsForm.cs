@@ -210,6 +210,18 @@ namespace VideoScaler
                 Display_Msg("Large video threshold must be a whole number.", "Red");
                 return false;
             }
+            // Save is a picture, which takes no focus, so a width or height box may still hold
+            // text that its Validating never saw.
+            if (!int.TryParse(tbWidth.Text, out int width) || width <= 0)
+            {
+                Display_Msg("Width must be a positive integer.", "Red");
+                return false;
+            }
+            if (!int.TryParse(tbHeight.Text, out int height) || height <= 0)
+            {
+                Display_Msg("Height must be a positive integer.", "Red");
+                return false;
+            }
 
             _settingsManager.Settings.FileExtensions = ddlExtensions.SelectedItem.ToString();
             // A trial licence always stores 1, whatever the list shows.
@@ -221,8 +233,8 @@ namespace VideoScaler
             _settingsManager.Settings.PresetName = ddlPreset.SelectedItem.ToString(); 
             _settingsManager.Settings.AudioBitrate = int.Parse(ddlAudioBitRate.SelectedItem.ToString());
             _settingsManager.Settings.Quality = double.Parse(ddlQuality.SelectedItem.ToString());
-            _settingsManager.Settings.Width = int.Parse(tbWidth.Text);
-            _settingsManager.Settings.Height = int.Parse(tbHeight.Text);
+            _settingsManager.Settings.Width = width;
+            _settingsManager.Settings.Height = height;
             _settingsManager.Settings.Threads = int.Parse(ddlThreads.SelectedItem.ToString());
             _settingsManager.Settings.LogLevel = ddlLogLevel.SelectedItem.ToString();
             _settingsManager.Settings.EnableNotifications = cbNotifications.Checked;

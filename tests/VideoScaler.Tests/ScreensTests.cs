@@ -211,6 +211,7 @@ public class ScreensTests
                     TextBox size = form.Field<TextBox>(box);
                     string before = size.Text;
                     size.Text = text;
+                    Refused(message); // Save, the box not left
                     Assert.True(Leave(size));
                     Assert.Equal(message, Status(form));
                     Assert.True(IsRed(form));
