@@ -17,6 +17,9 @@ python3 "$here/stubs/api_server.py" 5081 "${VIDEOSCALER_UPDATE_VERSION:-2.2.0.0}
 python3 "$here/stubs/smtp_server.py" 2525 "$here/mail-out" & smtp=$!
 trap 'kill $api $update $smtp 2>/dev/null' EXIT
 
+# With no sound device, sounds go to ALSA's null device (stubs/null-audio.conf).
+[ -d /dev/snd ] || export ALSA_CONFIG_PATH="/usr/share/alsa/alsa.conf:$here/stubs/null-audio.conf"
+
 # Backslash paths, ffprobe.exe and the URL opener on the PATH, Explorer under %WINDIR%.
 export MONO_IOMAP=all
 export PATH="$here/stubs/urls:$here/stubs/bin:$PATH"

@@ -9,6 +9,9 @@ set -uo pipefail
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
 log="$(mktemp)"
+# Sounds go to the null device (stubs/null-audio.conf): without a sound device, each sound would
+# keep a processor busy for good, and the starved thread pool would stall the later tests.
+export ALSA_CONFIG_PATH="/usr/share/alsa/alsa.conf:$PWD/stubs/null-audio.conf"
 
 run() {
     XDG_DATA_HOME="$(mktemp -d)" xvfb-run -a -s "-screen 0 1600x1000x24" \
