@@ -45,13 +45,13 @@ namespace VideoScaler
                 Caption = "View Log"
             };
 
-            var h = new ToolStripControlHost(ddlLog) { Padding = new Padding(0, 10, 0, 0) };
-            int j = tsToolBar.Items.IndexOf(buttonSound) + 1;
-            tsToolBar.Items.Insert(j++, h);
+            var logHost = new ToolStripControlHost(ddlLog) { Padding = new Padding(0, 10, 0, 0) };
+            int insertIndex = tsToolBar.Items.IndexOf(buttonSound) + 1;
+            tsToolBar.Items.Insert(insertIndex++, logHost);
 
-            tsToolBar.Items.Insert(j++, new ToolStripLabel { AutoSize = false, Width = 10 });
+            tsToolBar.Items.Insert(insertIndex++, new ToolStripLabel { AutoSize = false, Width = 10 });
 
-            var host = new ToolStripControlHost(dualProgressBar)
+            var gaugeHost = new ToolStripControlHost(dualProgressBar)
             {
                 AutoSize = false,
                 Width = dualProgressBar.Width,
@@ -61,8 +61,8 @@ namespace VideoScaler
                 Alignment = ToolStripItemAlignment.Right
             };
 
-            int k = tsToolBar.Items.IndexOf(tsbNORROVOProducts);
-            tsToolBar.Items.Insert(k, host);
+            int productsIndex = tsToolBar.Items.IndexOf(tsbNORROVOProducts);
+            tsToolBar.Items.Insert(productsIndex, gaugeHost);
 
             this.Opacity = 0;
 
@@ -289,11 +289,7 @@ namespace VideoScaler
         private void Get_Screen_Resolution()
         {
             Rectangle resolution = Screen.PrimaryScreen.Bounds;
-            var Width = resolution.Width;
-            var Height = resolution.Height;
-            LogThis.Info("Screen resolution: " + "Width = " + Width.ToString() + " Height = " + Height.ToString());
-            Width = this.Width;
-            Height = this.Height;
+            LogThis.Info("Screen resolution: " + "Width = " + resolution.Width.ToString() + " Height = " + resolution.Height.ToString());
             LogThis.Info("Form size:  " + "Width = " + Width.ToString() + " Height = " + Height.ToString());
         }
 
@@ -462,7 +458,6 @@ namespace VideoScaler
                 // Rebind the grid to the refreshed list.
                 videoList.DataSource = null;
                 videoList.DataSource = Utilities.VideoFiles;
-                var n = Math.Min(Utilities.VideoFiles.Count, this._settingsManager.Settings.BatchSize);
                 videoList.ReadOnly = false;
                 videoList.Columns["Checked"].ReadOnly = false;
                 // Mark the first N rows as checked by default.
@@ -475,7 +470,7 @@ namespace VideoScaler
                 LogThis.Info($"Loaded {Utilities.VideoFiles.Count} files from Args.in.");
                 SetActiveBox("Step2");
                 Display_Msg($"Large videos received from MovieRenamer: {Utilities.VideoFiles.Count}.  {belowThresholdCount} file(s) were below the {minSize} MB MaxFileSize threshold. " +
-                            $"First {n} are selected.",null);
+                            $"First {numToCheck} are selected.",null);
                 // Enable controls for the file grid.
                 videoList.Enabled = true;
                 buttonCopy.Enabled = true;
@@ -562,24 +557,24 @@ namespace VideoScaler
         {
             foreach (Control ctrl in parent.Controls)
             {
-                // 2. Don't recolor the step panels or anything inside them: they have their own backgrounds/borders
+                // Don't recolor the step panels or anything inside them: they have their own backgrounds/borders
                 if (ctrl is TableLayoutPanel)
                 {
                     continue;
                 }
-                // 3. Panels that are part of the page chrome (e.g. the grid panel, toolbar panels)
+                // Panels that are part of the page chrome (e.g. the grid panel, toolbar panels)
                 else if (ctrl is Panel p)
                 {
                     // you can still theme these if you want:
                     p.BackColor = Color.FromArgb(85, 95, 105);
                 }
-                // 4. Labels / status text
+                // Labels / status text
                 else if (ctrl is Label l)
                 {
                     l.ForeColor = Color.White;
                     l.BackColor = Color.Transparent;
                 }
-                // 5. Any other controls (progress bars, etc.)
+                // Any other controls (progress bars, etc.)
                 else if (ctrl is ProgressBar)
                 {
                     // leave default rendering, no BackColor/ForeColor changes
@@ -692,8 +687,8 @@ namespace VideoScaler
                 LogThis.Debug("Going to the file system to find large files.");
                 try
                 {
-                    var di = new FileInfo(Utilities.sourceFolder);
-                    string drive = Path.GetPathRoot(di.FullName);
+                    var sourceInfo = new FileInfo(Utilities.sourceFolder);
+                    string drive = Path.GetPathRoot(sourceInfo.FullName);
                     Directory.EnumerateDirectories(drive); // to verify if drive is valid
                 }
                 catch (Exception)
@@ -741,7 +736,7 @@ namespace VideoScaler
                 videoList.Columns["Checked"].ReadOnly = true; // prevent changing whose checked while copying/moving
 
                 int iTotalFilesChecked = Count_Checked();
-                int maxBatchSize = Int32.Parse(this._settingsManager.Settings.BatchSize.ToString());
+                int maxBatchSize = this._settingsManager.Settings.BatchSize;
                 if (iTotalFilesChecked == 0 || iTotalFilesChecked > maxBatchSize)
                 {
                     videoList.Columns["Checked"].ReadOnly = false;  // let the checkmark be updated again.
@@ -888,8 +883,8 @@ namespace VideoScaler
                     var v = Utilities.VideoFiles[i];
                     if (!v.Checked) continue; // not selected to be replaced
                     v.Status = "Replacing original file...";
-                    var delete = new ReplaceFiles(this,this._settingsManager);
-                    delete.Start_Worker(i);
+                    var replace = new ReplaceFiles(this,this._settingsManager);
+                    replace.Start_Worker(i);
                 }
 
                 NumberOfThreads = Process.GetCurrentProcess().Threads.Count;
@@ -1028,8 +1023,8 @@ namespace VideoScaler
             {
                 ContextMenuStrip cms = new System.Windows.Forms.ContextMenuStrip();
 
-                var cellX = e.X + ((DataGridView)sender).Left;
-                var cellY = e.Y + ((DataGridView)sender).Top;
+                var menuX = e.X + ((DataGridView)sender).Left;
+                var menuY = e.Y + ((DataGridView)sender).Top;
                 var hitTest = videoList.HitTest(e.X, e.Y);
 
                 rightClickIndex = hitTest.RowIndex;
@@ -1039,19 +1034,17 @@ namespace VideoScaler
                     cms.Items.Add("Play &Video", null, videoListPlayVideo_Click);
                     cms.Items.Add("&Delete Video", null, videoListDelete_Click);
                     cms.Items.Add("&Add Exception", null, videoListAddException_Click);
-                    cms.Show(this, new System.Drawing.Point(cellX, cellY));
+                    cms.Show(this, new System.Drawing.Point(menuX, menuY));
 
                     ToolStripMenuItem? playVideo = cms.Items[0] as ToolStripMenuItem;
-                    ToolStripMenuItem? deleteVideo = cms.Items[1] as ToolStripMenuItem;
-                    ToolStripMenuItem? addException = cms.Items[2] as ToolStripMenuItem;
 
                     string filename = Utilities.VideoFiles[rightClickIndex].Filename;
-                    string folder = Utilities.VideoFiles[rightClickIndex].FullPath;
+                    string originalPath = Utilities.VideoFiles[rightClickIndex].FullPath;
 
-                    string sourceFolderFilename = Path.Combine(Utilities.toConvertFolder, filename);
+                    string toConvertPath = Path.Combine(Utilities.toConvertFolder, filename);
                     string convertedFolderFilename = Path.Combine(Utilities.convertedFolder, Path.GetFileNameWithoutExtension(filename) + Utilities.fileExtension);
 
-                    if (File.Exists(folder) || File.Exists(sourceFolderFilename) || File.Exists(convertedFolderFilename))
+                    if (File.Exists(originalPath) || File.Exists(toConvertPath) || File.Exists(convertedFolderFilename))
                         playVideo.Enabled = true;
                     else
                         playVideo.Enabled = false;
@@ -1063,13 +1056,13 @@ namespace VideoScaler
         {
             if (rightClickIndex < 0) return;
 
-            string folderFilename = Utilities.VideoFiles[rightClickIndex].FullPath;
+            string originalPath = Utilities.VideoFiles[rightClickIndex].FullPath;
             string scaledSourceFilename = Path.Combine(Utilities.toConvertFolder, Utilities.VideoFiles[rightClickIndex].Filename);
             string convertedFilename = Path.Combine(Utilities.convertedFolder, Path.GetFileNameWithoutExtension(Utilities.VideoFiles[rightClickIndex].Filename) + Utilities.fileExtension);
             
-            if (File.Exists(folderFilename))
+            if (File.Exists(originalPath))
             {
-                Utilities.videoPath = folderFilename;
+                Utilities.videoPath = originalPath;
                 Form f = new PlayVideo();
                 f.Show(this);
             }
@@ -1096,13 +1089,13 @@ namespace VideoScaler
             if (rightClickIndex < 0) return;
 
             var video = Utilities.VideoFiles[rightClickIndex];
-            string filename = video.FullPath;
-            string sourceFileName = Path.Combine(Utilities.toConvertFolder, video.Filename);
+            string originalPath = video.FullPath;
+            string toConvertPath = Path.Combine(Utilities.toConvertFolder, video.Filename);
 
-            if (File.Exists(filename) || File.Exists(sourceFileName))
+            if (File.Exists(originalPath) || File.Exists(toConvertPath))
             {
-                File.Delete(filename);
-                File.Delete(sourceFileName);
+                File.Delete(originalPath);
+                File.Delete(toConvertPath);
 
                 Utilities.VideoFiles.RemoveAt(rightClickIndex);
                 Display_Msg("Video was deleted.", null);
@@ -1124,30 +1117,30 @@ namespace VideoScaler
 
         private void btnMovieRenamer_Click(object? sender, System.EventArgs e)
         {
-            List<string>? selectedFolders;
+            List<string>? selectedFiles;
             if (!Utilities.VideoFiles.Any(v => v.Processed)) {
-                selectedFolders = Utilities.VideoFiles
+                selectedFiles = Utilities.VideoFiles
                                         .Select(v => v.FullPath)
                                         .ToList();
             } 
             else 
             {
-                selectedFolders = Utilities.VideoFiles
-                                   .Where(v => v.Replaced == true) // only allow those that were successfully scaled and replaced
+                selectedFiles = Utilities.VideoFiles
+                                   .Where(v => v.Replaced) // only allow those that were successfully scaled and replaced
                                    .Select(v => v.FullPath)
                                    .ToList();
             }
 
-            if (selectedFolders.Count == 0)
+            if (selectedFiles.Count == 0)
             {
                 Display_Msg("No successfully replaced videos are available to rename.", "Red");
                 LogThis.Warn("MovieRenamer was not started because no eligible videos were found.");
                 return;
             }
 
-            LogThis.Info($"Sending {selectedFolders.Count} videos to MovieRenamer.");
+            LogThis.Info($"Sending {selectedFiles.Count} videos to MovieRenamer.");
 
-            Utilities.MovieRenamer(selectedFolders);
+            Utilities.MovieRenamer(selectedFiles);
 
             // Close the app
             this.Close(); // Exit VideoScaler
@@ -1186,8 +1179,8 @@ namespace VideoScaler
 
                 using (StreamReader s = new StreamReader(Utilities.historyPath))
                 {
-                    string oldScale = s.ReadToEnd();
-                    Utilities.historyData = System.Text.Json.JsonSerializer.Deserialize<List<Utilities.conversionHistory>>(oldScale);
+                    string historyJson = s.ReadToEnd();
+                    Utilities.historyData = System.Text.Json.JsonSerializer.Deserialize<List<Utilities.conversionHistory>>(historyJson);
                 }
 
                 var orderedTransactions = Utilities.historyData.OrderByDescending(x => x.conversionDate);
@@ -1268,7 +1261,7 @@ namespace VideoScaler
 
         private int Count_Checked()
         {
-            return Utilities.VideoFiles.Count(v => v.Checked); // Avoids manual count
+            return Utilities.VideoFiles.Count(v => v.Checked);
         }
 
         public bool SelectNextBatch()
@@ -1360,8 +1353,8 @@ namespace VideoScaler
 
         static void Deactivate_Step(TableLayoutPanel buttons)
         {
-            var toEnable = GetControlsInRow(buttons, 1);
-            foreach (var ctrl in toEnable)
+            var toDisable = GetControlsInRow(buttons, 1);
+            foreach (var ctrl in toDisable)
                 ctrl.Enabled = false;
 
             // Hide the border for the inactive step
