@@ -47,11 +47,11 @@ namespace VideoScaler
             // elsewhere.
             if (Utilities.win11)
             {
-                int lightTitleBar = 0xB48246;       //steel blue (COLORREF is BGR)
+                int titleColorRef = 0xB48246;       //steel blue (COLORREF is BGR)
 
                 // The returned HRESULT is not checked. If the call fails, the default title bar
                 // colour stays.
-                DwmSetWindowAttribute(Handle, DWMWA_CAPTION_COLOR, ref lightTitleBar, Marshal.SizeOf(lightTitleBar));
+                DwmSetWindowAttribute(Handle, DWMWA_CAPTION_COLOR, ref titleColorRef, Marshal.SizeOf(titleColorRef));
             }
 
 

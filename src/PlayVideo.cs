@@ -61,9 +61,9 @@ namespace VideoScaler
         {
             if (Utilities.win11)
             {
-                int DARK_MODE = 35;
-                int enabled2 = 11829830;
-                _ = DwmSetWindowAttribute(Handle, DARK_MODE, ref enabled2, Marshal.SizeOf(enabled2));
+                int DWMWA_CAPTION_COLOR = 35;
+                int titleColorRef = 0x00B48246;
+                _ = DwmSetWindowAttribute(Handle, DWMWA_CAPTION_COLOR, ref titleColorRef, Marshal.SizeOf(titleColorRef));
             }
 
             Text = Utilities.FileName_FromOldPath(Utilities.videoPath);

@@ -11,7 +11,6 @@ namespace VideoScaler
 {
     /// <summary>
     /// StartupUpdaterForm shows the status of application updates at startup.
-    /// Adapted for Windows Forms.
     /// </summary>
     public class StartupUpdaterForm : Form
     {
@@ -89,9 +88,9 @@ namespace VideoScaler
             // not there under Mono); elsewhere the title bar keeps its default colour.
             if (Utilities.Check_Windows11())
             {
-                int DARK_MODE_ON = 0x00B48246;
+                int titleColorRef = 0x00B48246;
                 // Marshal.SizeOf on an int passes 4 bytes, the size of the value being sent.
-                DwmSetWindowAttribute(this.Handle, 35, ref DARK_MODE_ON, Marshal.SizeOf(DARK_MODE_ON));
+                DwmSetWindowAttribute(this.Handle, 35, ref titleColorRef, Marshal.SizeOf(titleColorRef));
             }
         }
         

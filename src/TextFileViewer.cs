@@ -124,9 +124,9 @@ namespace VideoScaler
             // On Windows 11, set the title bar colour.
             if (Utilities.win11 == true)
             {
-                int DARK_MODE_ON = 0x00B48246; // 0x00BBGGRR, SteelBlue
+                int titleColorRef = 0x00B48246; // 0x00BBGGRR, SteelBlue
                 // Applied only when Utilities.win11 is set; the return value is ignored.
-                DwmSetWindowAttribute(this.Handle, 35, ref DARK_MODE_ON, Marshal.SizeOf(DARK_MODE_ON));
+                DwmSetWindowAttribute(this.Handle, 35, ref titleColorRef, Marshal.SizeOf(titleColorRef));
             }
             
             // Load the file or rich text contents into the rich text box.
