@@ -44,14 +44,14 @@ namespace VideoScaler
             BackgroundWorker worker = (BackgroundWorker)sender;
             var ctx = (ReplaceContext)e.Argument!; 
             LogThis.Debug("Entering DoWork");
-            string? filePath = null, string1 = null, string2 = null, dest = null, source = null, backupPath = null;
-            string2 = Utilities.convertedFolder;
-            string1 = Utilities.toConvertFolder;
+            string? filePath = null, toConvertFolder = null, convertedFolder = null, dest = null, source = null, backupPath = null;
+            convertedFolder = Utilities.convertedFolder;
+            toConvertFolder = Utilities.toConvertFolder;
             string fileName = Utilities.VideoFiles[ctx.Row].Filename;
             string convertedName = Path.GetFileNameWithoutExtension(fileName) + Utilities.fileExtension;
             string originalPath = Utilities.VideoFiles[ctx.Row].FullPath;
 
-            source = Path.Combine(string2, convertedName);
+            source = Path.Combine(convertedFolder, convertedName);
             dest = Path.Combine(Utilities.VideoFiles[ctx.Row].SourceFolder, convertedName);
             
             try
@@ -71,7 +71,7 @@ namespace VideoScaler
                     LogThis.Debug("Temporarily renaming original file: " + originalPath + " -> " + backupPath);
                     // Utilities.MoveFile reports success as the string "0"; any other value is
                     // treated as an error text and shown to the user.
-                    string bakMoveResult = Utilities.MoveFile(originalPath, backupPath!);
+                    string bakMoveResult = Utilities.MoveFile(originalPath, backupPath);
                     if (bakMoveResult != "0")
                     {
                         throw new IOException("Failed to temporarily rename original file: " + originalPath);
@@ -81,14 +81,14 @@ namespace VideoScaler
 
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
-                string test = Utilities.MoveFile(source, dest);
+                string moveResult = Utilities.MoveFile(source, dest);
                 stopwatch.Stop();
-                string msg = Utilities.FormatElapsedTime(stopwatch.Elapsed);
-                LogThis.Info("Elapsed time for move: " + msg);
+                string elapsedTime = Utilities.FormatElapsedTime(stopwatch.Elapsed);
+                LogThis.Info("Elapsed time for move: " + elapsedTime);
 
-                if (test != "0")
+                if (moveResult != "0")
                 {
-                    LogThis.Error("File.Move error: " + dest + " " + test);
+                    LogThis.Error("File.Move error: " + dest + " " + moveResult);
                     // Restore only when the backup exists and nothing now occupies the original
                     // path, so a file that did get moved in is never overwritten.
                     if (backupPath != null && File.Exists(backupPath) && !File.Exists(originalPath))
@@ -102,7 +102,7 @@ namespace VideoScaler
                     // The error status is reported before throwing so the row shows the move's own
                     // error text; the catch block then reports again and that later message
                     // replaces it.
-                    worker.ReportProgress(100, new ReplaceProgress { Row = ctx.Row, Status = "Error: " + test });
+                    worker.ReportProgress(100, new ReplaceProgress { Row = ctx.Row, Status = "Error: " + moveResult });
                     // Throwing here makes the catch block run and the worker complete with e.Error
                     // set; the restore attempt in the catch finds the original already back in
                     // place and skips.
@@ -123,7 +123,7 @@ namespace VideoScaler
                 worker.ReportProgress(100, new ReplaceProgress { Row = ctx.Row, Checked = false, Status = "Replaced in " + Utilities.VideoFiles[ctx.Row].SourceFolder + "." });
                 // The source copy in the ToConvert folder is removed only after a successful
                 // replace, so a failed row can be retried.
-                filePath = Path.Combine(string1, fileName);
+                filePath = Path.Combine(toConvertFolder, fileName);
                 if (File.Exists(filePath)) File.Delete(filePath);
                 LogThis.Debug("Deleted file in ToConvert folder: " + filePath);
             }

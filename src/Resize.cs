@@ -10,7 +10,7 @@ public class Resize
 {
     #region Instance fields and properties
 
-    private ResizerForm v;
+    private ResizerForm _form;
     private readonly SettingsManager _settingsManager;
     private static readonly ILog LogThis =
         LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod()!.DeclaringType!);
@@ -19,9 +19,9 @@ public class Resize
 
     #region Constructor 
 
-    public Resize(ResizerForm v, SettingsManager settingsManager)
+    public Resize(ResizerForm form, SettingsManager settingsManager)
     {
-        this.v = v;
+        _form = form;
         _settingsManager = settingsManager;
     }
 
@@ -35,8 +35,8 @@ public class Resize
     /// </summary>
     public void Start_Worker(string exeLine, string parms, int row, string HBpresetName)
     {
-        v.btnRenamer.Enabled = false;
-        v.buttonReplace.Enabled = false;
+        _form.btnRenamer.Enabled = false;
+        _form.buttonReplace.Enabled = false;
 
         var video = Utilities.VideoFiles[row];
         var context = new ResizeContext
@@ -233,12 +233,12 @@ public class Resize
             Utilities.VideoFiles[row].Status = "Cancelled";
             Delete_Cancelled();
 
-            v.btnSettings.Enabled = true;
-            v.buttonBack2.Enabled = true;
-            v.buttonResize.Enabled = true;
-            v.buttonResizeCancel.Enabled = false;
-            v.buttonReplace.Enabled = false;
-            v.btnRenamer.Enabled = true;
+            _form.btnSettings.Enabled = true;
+            _form.buttonBack2.Enabled = true;
+            _form.buttonResize.Enabled = true;
+            _form.buttonResizeCancel.Enabled = false;
+            _form.buttonReplace.Enabled = false;
+            _form.btnRenamer.Enabled = true;
         }
         else if (e.Error != null)
         {
@@ -301,7 +301,7 @@ public class Resize
                     Utilities.VideoFiles[row].Status = $"Converted in: {result.ElapsedTime}.";
                     Utilities.VideoFiles[row].Processed = true;
                     Licensing.RecordTrialOperation();
-                    v.Set_Window_Title();
+                    _form.Set_Window_Title();
                     LogThis.Info($"{result.OutputFile} has been scaled.");
 
                     // Handle history
@@ -341,10 +341,10 @@ public class Resize
                 LogThis.Error("Scaling completed with one or more failed conversions.");
             }
 
-            v.buttonResize.Enabled = false;
-            v.buttonResizeCancel.Enabled = false;
-            v.buttonBack2.Enabled = true;
-            v.buttonReplace.Enabled = true;
+            _form.buttonResize.Enabled = false;
+            _form.buttonResizeCancel.Enabled = false;
+            _form.buttonBack2.Enabled = true;
+            _form.buttonReplace.Enabled = true;
 
             // Notifications
             if (Utilities.enableNotifications)

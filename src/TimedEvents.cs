@@ -19,7 +19,7 @@ namespace VideoScaler
         /// <summary>
         /// Reference to the ResizerForm.
         /// </summary>
-        private readonly ResizerForm v;
+        private readonly ResizerForm _form;
         /// <summary>
         /// PerformanceCounter to monitor CPU usage.
         /// </summary>
@@ -45,7 +45,7 @@ namespace VideoScaler
         /// <param name="form"></param>
         public TimedEvents(ResizerForm form)
         {
-            v = form;
+            _form = form;
             
             // Create a Windows Forms Timer that ticks every second on the UI thread.
             _timer = new Timer { Interval = 1000 };
@@ -141,8 +141,8 @@ namespace VideoScaler
             var mem = Math.Min(100, Math.Max(0, (int)Math.Round(memRaw)));
 
             // Direct UI update
-            v.dualProgressBar.TopValue = cpu;
-            v.dualProgressBar.BottomValue = mem;
+            _form.dualProgressBar.TopValue = cpu;
+            _form.dualProgressBar.BottomValue = mem;
         }
     }
 }
