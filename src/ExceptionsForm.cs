@@ -282,7 +282,7 @@ namespace VideoScaler
         private System.Windows.Forms.Label lblRemoveAll;
         private System.Windows.Forms.Label lblRecordCount;
         private System.Windows.Forms.Label lblSelectedCount;
-        private DataGridViewTextBoxColumn ExceptionFilePath;
+        private DataGridViewTextBoxColumn Folder;
         private DataGridViewTextBoxColumn Filename;
         private PictureBox btnClearSelection;
         private System.Windows.Forms.Label lblClearSelection;
@@ -297,7 +297,7 @@ namespace VideoScaler
             messagePanel = new System.Windows.Forms.StatusStrip();
             lblStatus = new System.Windows.Forms.ToolStripStatusLabel();
             dgvExceptions = new System.Windows.Forms.DataGridView();
-            ExceptionFilePath = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            Folder = new System.Windows.Forms.DataGridViewTextBoxColumn();
             Filename = new System.Windows.Forms.DataGridViewTextBoxColumn();
             tblButtons = new System.Windows.Forms.TableLayoutPanel();
             lblRecordCount = new System.Windows.Forms.Label();
@@ -376,7 +376,7 @@ namespace VideoScaler
             dataGridViewCellStyle1.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
             dgvExceptions.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle1;
             dgvExceptions.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            dgvExceptions.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { ExceptionFilePath, Filename });
+            dgvExceptions.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { Folder, Filename });
             dgvExceptions.Cursor = System.Windows.Forms.Cursors.Hand;
             dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle2.BackColor = System.Drawing.SystemColors.Window;
@@ -409,11 +409,11 @@ namespace VideoScaler
             dgvExceptions.TabIndex = 0;
             dgvExceptions.SelectionChanged += dgvExceptions_SelectionChanged;
             // 
-            // ExceptionFilePath
+            // Folder
             // 
-            ExceptionFilePath.HeaderText = "Folder";
-            ExceptionFilePath.Name = "ExceptionFilePath";
-            ExceptionFilePath.ReadOnly = true;
+            Folder.HeaderText = "Folder";
+            Folder.Name = "Folder";
+            Folder.ReadOnly = true;
             // 
             // Filename
             // 

@@ -146,7 +146,7 @@ namespace VideoScaler
             ddlLogLevel.Items.Add("Warn");
             ddlLogLevel.Items.Add("Error");
             ddlLogLevel.Items.Add("Fatal");
-            ddlLogLevel.SelectedIndexChanged += ddlLogLevel_SelectedIndexChanged; ;
+            ddlLogLevel.SelectedIndexChanged += ddlLogLevel_SelectedIndexChanged;
         }
 
         private void Load_Settings()

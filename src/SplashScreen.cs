@@ -25,7 +25,7 @@ namespace VideoScaler
         /// <summary>
         /// Label showing the copyright information.
         /// </summary>
-        private Label lblStatus;
+        private Label lblCopyright;
 
         /// <summary>
         /// Component handling the contents of the form.
@@ -37,14 +37,14 @@ namespace VideoScaler
         /// </summary>
         public SplashScreen()
         {
-            // Builds the controls. The status label keeps its placeholder text until the Load
+            // Builds the controls. The copyright label keeps its placeholder text until the Load
             // event replaces it.
             InitializeComponent();
         }
         
         /// <summary>
         /// Handles the Load event of the SplashScreen control.
-        /// Sets the status label text with the application copyright information.
+        /// Sets the copyright label text with the application copyright information.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The instance containing the event data.</param>
@@ -56,8 +56,8 @@ namespace VideoScaler
             // Convert the byte array to a string using UTF-8 encoding
             string copyright = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
             
-            // Set the form's status label to the copyright sign plus the company information
-            this.lblStatus.Text = copyright + " Bluefield Studio Inc.  April 2021";
+            // Set the form's copyright label to the copyright sign plus the company information
+            this.lblCopyright.Text = copyright + " Bluefield Studio Inc.  April 2021";
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace VideoScaler
             ComponentResourceManager resources = new ComponentResourceManager(typeof(SplashScreen));
             this.label1 = new Label();
             this.pictureBox1 = new PictureBox();
-            this.lblStatus = new Label();
+            this.lblCopyright = new Label();
             ((ISupportInitialize)this.pictureBox1).BeginInit();
             this.SuspendLayout();
             // 
@@ -110,16 +110,16 @@ namespace VideoScaler
             this.pictureBox1.TabIndex = 1;
             this.pictureBox1.TabStop = false;
             // 
-            // lblStatus
+            // lblCopyright
             // 
-            this.lblStatus.AutoSize = true;
-            this.lblStatus.ForeColor = Color.White;
-            this.lblStatus.Location = new Point(4910, 1933);
-            this.lblStatus.Margin = new Padding(55, 0, 55, 0);
-            this.lblStatus.Name = "lblStatus";
-            this.lblStatus.Size = new Size(38, 15);
-            this.lblStatus.TabIndex = 2;
-            this.lblStatus.Text = "label2";
+            this.lblCopyright.AutoSize = true;
+            this.lblCopyright.ForeColor = Color.White;
+            this.lblCopyright.Location = new Point(4910, 1933);
+            this.lblCopyright.Margin = new Padding(55, 0, 55, 0);
+            this.lblCopyright.Name = "lblCopyright";
+            this.lblCopyright.Size = new Size(38, 15);
+            this.lblCopyright.TabIndex = 2;
+            this.lblCopyright.Text = "label2";
             // 
             // SplashScreen
             // 
@@ -128,7 +128,7 @@ namespace VideoScaler
             this.BackColor = Color.SlateGray;
             this.ClientSize = new Size(1924, 1061);
             this.ControlBox = false;
-            this.Controls.Add(this.lblStatus);
+            this.Controls.Add(this.lblCopyright);
             this.Controls.Add(this.pictureBox1);
             this.Controls.Add(this.label1);
             this.DoubleBuffered = true;
